@@ -98,7 +98,7 @@ namespace BLL
             ArchiveModel model = new ArchiveModel();
             model.Acode = code;
             string aname = string.Empty;
-            ad.QueryexistByCode(model,ref aname);
+            ad.QueryexistByCode(model,out aname);
             return aname;
         }
        /// <summary>

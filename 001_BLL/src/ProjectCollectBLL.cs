@@ -82,7 +82,7 @@ namespace BLL
                     str_strResult.Add(d.Trim());
                 }
             }
-            List<Model.V_ProjectCollectModel> archiveList = projectdal.GroupQueryNew(sqlParam, acodes, str_year, str_pjname, str_strResult);
+            List<Model.V_ProjectCollectModel> archiveList = projectdal.GroupQueryNew(sqlParam, acodes, str_year, str_pjname);
             return archiveList;
         }
 
@@ -159,7 +159,7 @@ namespace BLL
                     str_Result.Add(d.Trim());
                 }
             }
-            List<V_ProjectCollectModel> archiveList = projectdal.SelectProjectByJuName(str_JuName, str_year, str_objectType, str_Result);
+            List<V_ProjectCollectModel> archiveList = projectdal.SelectProjectByJuName(str_JuName, str_year, str_objectType);
             return archiveList;
         }
 

@@ -133,7 +133,7 @@ namespace BLL
         {
             SqlServerDAL.XmmxDal worddal = new SqlServerDAL.XmmxDal();
 
-            return worddal.InsertWordBinary(model,prjYear);
+            return worddal.InsertWordBinary(model);
         }
       
 

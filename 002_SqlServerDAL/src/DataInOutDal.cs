@@ -1,6 +1,7 @@
 /*
  * Stores and reads funding-project records in local SQLite database files. CreateDataBase builds
- * six tables (xmmx, ProjectSummary, taskdivide, spendinglist, afterpj, Importantfile), and
+ * seven tables (xmmx, ProjectSummary, taskdivide, spendinglist, afterpj, Importantfile,
+ * taskbudgeting), and
  * CreateStorage builds the single cbxmmxb table; the insert, query, update and delete methods then
  * run parameterised SQL against those tables. Each data method builds its SQL text and an
  * SQLiteParameter array and passes both either to a fresh SQLiteHelper kept in the sqlitehelper
@@ -78,11 +79,12 @@ namespace SqlServerDAL
                            +
                            "achievedate   TEXT,senddate   TEXT, usenumber   TEXT, suggestachieve   TEXT, applypage   BLOB,"
                            +
-                           " suggestpage   BLOB, year   TEXT,xmbh TEXT,PRIMARY KEY ( id ))";
-        // The six CREATE statements are joined into one command text. Each statement except the
+                           " suggestpage   BLOB, year   TEXT,xmbh TEXT,PRIMARY KEY ( id ));";
+        string tablesql7 = @"CREATE TABLE  taskbudgeting  (id   INTEGER  ,aID   TEXT, projectid   TEXT NOT NULL, year   TEXT, hj   REAL, wtywf   REAL, lwf   REAL, zyclf   REAL, zysbgz   REAL, clf   REAL, ispart   INTEGER, islead   INTEGER ,sqrq TEXT)";
+        // The seven CREATE statements are joined into one command text. Each statement except the
         // last ends with a semicolon, and System.Data.SQLite runs every statement in the text in
-        // turn, so all six tables exist once ExecuteNonQuery returns.
-        string sql = tablesql1 + tablesql2 + tablesql3 + tablesql4 + tablesql5 + tablesql6;
+        // turn, so all seven tables exist once ExecuteNonQuery returns.
+        string sql = tablesql1 + tablesql2 + tablesql3 + tablesql4 + tablesql5 + tablesql6 + tablesql7;
         mycom.CommandText = sql;
         mycom.ExecuteNonQuery();
         return true;
@@ -395,6 +397,38 @@ namespace SqlServerDAL
                                       new SQLiteParameter("@ispart",taskdivide.Ispart),
                                       new SQLiteParameter("@islead",taskdivide.Islead),
                                       new SQLiteParameter("@sqrq",taskdivide.Sqrq),        };
+
+      int val = sqlitehelper.ExecuteNonQuery(SQL, cmdparms, CommandType.Text);
+      if (val > 0)
+      { pdValue = true; }
+      return pdValue;
+    }
+
+    /// <summary>
+    /// 向本地插入任务预算表
+    /// </summary>
+    /// <param name="taskbudgeting"></param>
+    /// <returns></returns>
+    public bool Inserttaskdivide(TaskBudGetingModel taskbudgeting)
+    {
+      sqlitehelper = new SQLiteHelper();
+      bool pdValue = false;
+      string SQL =
+        "INSERT INTO taskbudgeting (aID,projectid,year,hj,wtywf,lwf,zyclf,zysbgz,clf,ispart,islead,sqrq) VALUES(@aID,@projectid,@year,@hj,@wtywf,@lwf,@zyclf,@zysbgz,@clf,@ispart,@islead,@sqrq)";
+
+      SQLiteParameter[] cmdparms = {
+                                      new SQLiteParameter("@aID",taskbudgeting.AID),
+                                      new SQLiteParameter("@projectid",taskbudgeting.Projectid),
+                                      new SQLiteParameter("@year",taskbudgeting.Year),
+                                      new SQLiteParameter("@hj",taskbudgeting.Total),
+                                      new SQLiteParameter("@wtywf",taskbudgeting.Wtywf),
+                                      new SQLiteParameter("@lwf",taskbudgeting.Lwf),
+                                      new SQLiteParameter("@zyclf",taskbudgeting.Zyclf),
+                                      new SQLiteParameter("@zysbgz",taskbudgeting.Zysbgz),
+                                      new SQLiteParameter("@clf",taskbudgeting.Clf),
+                                      new SQLiteParameter("@ispart",taskbudgeting.Ispart),
+                                      new SQLiteParameter("@islead",taskbudgeting.Islead),
+                                      new SQLiteParameter("@sqrq",taskbudgeting.Sqrq),        };
 
       int val = sqlitehelper.ExecuteNonQuery(SQL, cmdparms, CommandType.Text);
       if (val > 0)
@@ -1143,6 +1177,20 @@ namespace SqlServerDAL
       dt = sqlhelper.ExecuteQuery(SQL, cmdparms, CommandType.Text);
       taskdividelist = tadtToList.ConvertToModel(dt);
       return taskdividelist;
+    }
+
+    TBToList<TaskBudGetingModel> budtToList = new TBToList<TaskBudGetingModel>();
+    public List<TaskBudGetingModel> QueryTaskBudgetByXmbhAndSqrq(string xmbh, string sqrq)
+    {
+      List<TaskBudGetingModel> taskbudgetlist = new List<TaskBudGetingModel>();
+      DataTable dt = new DataTable();
+      string SQL = @"select id,aID,projectid,year,hj as Total,wtywf,lwf,zyclf,zysbgz,clf,ispart,islead,sqrq from taskbudgeting where projectid=@xmbh and substr(sqrq,0,5)=@sqrq";
+      SQLiteParameter[] cmdparms = { new SQLiteParameter("@xmbh", xmbh),
+                                   new SQLiteParameter("@sqrq", sqrq)
+                                   };
+      dt = sqlhelper.ExecuteQuery(SQL, cmdparms, CommandType.Text);
+      taskbudgetlist = budtToList.ConvertToModel(dt);
+      return taskbudgetlist;
     }
 
     public List<ProjectSummaryModel> QueryprojcetSummaryByXmbhAndSqrq(string xmbh, string sqrq)

@@ -73,13 +73,13 @@ namespace SqlServerDAL
         }
 
         //判断要插入的信息是否为选择的信息，是则先删除原有信息
-        public bool DeleteRecordBeforeInsert(string xmbh)
+        public bool DeleteRecordBeforeInsert(string xmbh, string year)
         {
             bool isSuccess = false;
             string sql = "Delete from taskdivide where projectid=@xmbh and sqrq  =@year";
             SQLiteParameter[] sps = new SQLiteParameter[]{
                 new SQLiteParameter("@xmbh",xmbh),
-                new SQLiteParameter("@year",DateTime.Now.Year.ToString())
+                new SQLiteParameter("@year",year)
             };
             int iResult = sqlhelper.ExecuteNonQuery(sql, sps, CommandType.Text);
             if (iResult > 0)

@@ -660,5 +660,29 @@ namespace SqlServerDAL
             
         }
         #endregion 
+
+        #region 查询指定年度相同项目编号的记录数
+        public int GetRecordCount(string prjCode, string selectyear)
+        {
+            DataTable dt = new DataTable();
+            string sql = "select count(*) from xmmx where xmbh=@xmbh and substr(sqrq,0,5)=@year";
+            SQLiteParameter[] para ={  new SQLiteParameter("@xmbh", prjCode),
+                                       new SQLiteParameter("@year", selectyear)
+                                  };
+            dt = sqlhelper.ExecuteQuery(sql, para, CommandType.Text);
+            return Convert.ToInt32(dt.Rows[0][0]);
+        }
+        #endregion
+
+        #region 查询项目的最大申报年份
+        public string QueryHistoryProjectMaxYear(string xmbh)
+        {
+            DataTable dt = new DataTable();
+            string sql = "select max(substr(sqrq,0,5)) from xmmx where xmbh=@xmbh";
+            SQLiteParameter[] para = { new SQLiteParameter("@xmbh", xmbh) };
+            dt = sqlhelper.ExecuteQuery(sql, para, CommandType.Text);
+            return dt.Rows[0][0].ToString();
+        }
+        #endregion
     }
 }

@@ -1,0 +1,8 @@
+namespace Model
+{
+    public class ProvinceModel
+    {
+        public string Pcode { get; set; }
+        public string Pname { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Model
+{
+    public class PsjgModel
+    {
+        public int Psjg { get; set; }
+        public string Psjgname { get; set; }
+    }
+}

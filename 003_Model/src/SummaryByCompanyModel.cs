@@ -1,0 +1,8 @@
+namespace Model
+{
+    public class SummaryByCompanyModel
+    {
+        public string CompanyName { get; set; }
+        public long ProjectCount { get; set; }
+    }
+}
