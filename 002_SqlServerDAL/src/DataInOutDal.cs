@@ -52,7 +52,7 @@ namespace SqlServerDAL
         // The file was created empty just above, so setting Password on the builder makes every
         // table below be written under this key. Any later connection to this file has to supply
         // the same key.
-        mycsb.Password = "<database-password>";
+        mycsb.Password = "YOUR_DB_PASSWORD";
         mycon.ConnectionString = mycsb.ToString();
         // The connection must be open before the command runs. It points at wenjian, the same path
         // CreateFile just used.
@@ -142,7 +142,7 @@ namespace SqlServerDAL
         SQLiteConnection mycon = new SQLiteConnection();
         SQLiteConnectionStringBuilder mycsb = new SQLiteConnectionStringBuilder();
         mycsb.DataSource = StorageDataSource;
-        mycsb.Password = "<database-password>";
+        mycsb.Password = "YOUR_DB_PASSWORD";
         mycon.ConnectionString = mycsb.ToString();
         mycon.Open();
         //创建命令段
