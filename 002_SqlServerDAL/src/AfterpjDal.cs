@@ -426,7 +426,7 @@ namespace SqlServerDAL
             bool flag = false;
             string sql = "update afterpj set fj2=@fj2 where id=@id";
             SQLiteParameter[] parameters ={
-                        new SQLiteParameter("@fj2", afterpjmodel.Fj1),
+                        new SQLiteParameter("@fj2", afterpjmodel.Fj2),
                         new SQLiteParameter("@id",afterpjmodel.Id)
                     };
             int result = sqlhelper.ExecuteNonQuery(sql, parameters, CommandType.Text);
@@ -448,7 +448,7 @@ namespace SqlServerDAL
             bool flag = false;
             string sql = "update afterpj set fj3=@fj3 where id=@id";
             SQLiteParameter[] parameters ={
-                        new SQLiteParameter("@fj3", afterpjmodel.Fj1),
+                        new SQLiteParameter("@fj3", afterpjmodel.Fj3),
                         new SQLiteParameter("@id",afterpjmodel.Id)
                     };
             int result = sqlhelper.ExecuteNonQuery(sql, parameters, CommandType.Text);
