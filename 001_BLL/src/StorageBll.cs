@@ -110,7 +110,7 @@ namespace BLL
 
             if (provenc.Length > 0)
             {
-                sqlparam.Add("trim(cityname)");
+                sqlparam.Add("cityname");
                 string[] dcodelist = provenc.Split(',');
                 foreach (string d in dcodelist)
                 {
