@@ -249,7 +249,7 @@ namespace BLL
             foreach (FileInfo fileInfo in fromDir.GetFiles())
             {
                 toPath = toDir + fileInfo.FullName.Substring(rootDir.Length);
-                string toDir1 = toPath.Substring(0, toPath.LastIndexOf("\\"));
+                string toDir1 = toPath.Substring(0, toPath.LastIndexOf(Path.DirectorySeparatorChar));
                 CreateDir(toDir1);
                 //复制
                 File.Copy(fileInfo.FullName, toPath, true);
@@ -369,7 +369,7 @@ namespace BLL
             bool isFind = false;
             foreach (DirectoryInfo di in dir.GetDirectories())
             {
-                if (File.Exists(di.FullName + "\\" + fileName))
+                if (File.Exists(Path.Combine(di.FullName, fileName)))
                 {
                     return true;
                 }

@@ -116,7 +116,7 @@ namespace SqlServerDAL
             bool flag = false;
             int value = 0;
             string strSql = "INSERT INTO archivePuChaB(Id,ArchivesName,ArchivesCode,FondsName,FondsNo,DosCatalogNo,DosNo,DosName,StartTime,TermTime,DocCount,PageCount,HasDocCat,HasDocEleCat,DosStatus,Digitization,Micromation,NeedTran,IsOpen,IsWar,ReMark,Field1,Field2,Field3,Field4,Field5,CityCode,ProvinceId,IsExport,RecordStatus) values(@Id,@ArchivesName,@ArchivesCode,@FondsName,@FondsNo,@DosCatalogNo,@DosNo,@DosName,@StartTime,@TermTime,@DocCount,@PageCount,@HasDocCat,@HasDocEleCat,@DosStatus,@Digitization,@Micromation,@NeedTran,@IsOpen,@IsWar,@ReMark,@Field1,@Field2,@Field3,@Field4,@Field5,@CityCode,@ProvinceId,@IsExport,@RecordStatus)";
-            SQLiteParameter[] parameters ={  new SQLiteParameter("@id", archivePuChaBModel.Id),
+            SQLiteParameter[] parameters ={  new SQLiteParameter("@Id", archivePuChaBModel.Id),
                                                new SQLiteParameter("@ArchivesName",archivePuChaBModel.ArchivesName),
                                                new SQLiteParameter("@ArchivesCode", archivePuChaBModel.ArchivesCode),
                                                new SQLiteParameter("@FondsName", archivePuChaBModel.FondsName),
@@ -170,7 +170,7 @@ namespace SqlServerDAL
             {
                 ArchivePuChaBModle archivePuChaBModel = modelList[i];
                 string strSql = "INSERT INTO archivePuChaB(Id,ArchivesName,ArchivesCode,FondsName,FondsNo,DosCatalogNo,DosNo,DosName,StartTime,TermTime,DocCount,PageCount,HasDocCat,HasDocEleCat,DosStatus,Digitization,Micromation,NeedTran,IsOpen,IsWar,ReMark,Field1,Field2,Field3,Field4,Field5,CityCode,ProvinceId,IsExport,RecordStatus) values(@Id,@ArchivesName,@ArchivesCode,@FondsName,@FondsNo,@DosCatalogNo,@DosNo,@DosName,@StartTime,@TermTime,@DocCount,@PageCount,@HasDocCat,@HasDocEleCat,@DosStatus,@Digitization,@Micromation,@NeedTran,@IsOpen,@IsWar,@ReMark,@Field1,@Field2,@Field3,@Field4,@Field5,@CityCode,@ProvinceId,@IsExport,@RecordStatus)";
-                SQLiteParameter[] parameters ={  new SQLiteParameter("@id", archivePuChaBModel.Id),
+                SQLiteParameter[] parameters ={  new SQLiteParameter("@Id", archivePuChaBModel.Id),
                                                new SQLiteParameter("@ArchivesName",archivePuChaBModel.ArchivesName),
                                                new SQLiteParameter("@ArchivesCode", archivePuChaBModel.ArchivesCode),
                                                new SQLiteParameter("@FondsName", archivePuChaBModel.FondsName),
