@@ -102,7 +102,7 @@ namespace BackEnd.Tests
             TestDb.Seeded();
             Assert.True(new IsAProvinceBll().DeleteOtherProvince("北京"));
             Assert.Equal("110", new ProvinceBll().QueryProvince().Single().Pcode);
-            Assert.Equal(new[] { "1101", "1102" }, TestDb.Query("select citycode from city").Rows.Cast<System.Data.DataRow>().Select(r => r[0]));
+            Assert.Equal(new[] { "1101", "1102" }, TestDb.Column("select citycode from city"));
             Assert.Equal(new[] { "110101", "110102", "110201" }, new JujubBLL().QueryAllArchive().Select(a => a.Acode));
         }
 

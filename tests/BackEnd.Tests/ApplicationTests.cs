@@ -21,11 +21,6 @@ namespace BackEnd.Tests
             return new XmmxModel { Xmbh = Xmbh, Xmmc = name, AID = "110101", Pjcode = 2, Sqrq = Year + "-03-01", Yearje = "100", Bz = "0" };
         }
 
-        static object[] Column(string sql)
-        {
-            return TestDb.Query(sql).Rows.Cast<DataRow>().Select(r => r[0]).ToArray();
-        }
-
         [Fact]
         public void J8_ApplyAddsTheProjectThenUpdatesItAndLogsBoth()
         {
@@ -39,11 +34,11 @@ namespace BackEnd.Tests
             tasks[0].Task = "编目";
             Assert.True(bll.Insert("110101X", Project("项目改"), summaries, tasks, spendings, Year));
 
-            Assert.Equal(new object[] { "项目改" }, Column("select xmmc from xmmx"));
-            Assert.Equal(new object[] { 60.0 }, Column("select Money from ProjectSummary"));
-            Assert.Equal(new object[] { "编目" }, Column("select task from taskdivide"));
-            Assert.Equal(new object[] { "劳务" }, Column("select spendingitem from spendinglist"));
-            Assert.Equal(new object[] { 7, 8 }, Column("select ccode from operlog where userID='110101X' and projectid='" + Xmbh + "'"));
+            Assert.Equal(new object[] { "项目改" }, TestDb.Column("select xmmc from xmmx"));
+            Assert.Equal(new object[] { 60.0 }, TestDb.Column("select Money from ProjectSummary"));
+            Assert.Equal(new object[] { "编目" }, TestDb.Column("select task from taskdivide"));
+            Assert.Equal(new object[] { "劳务" }, TestDb.Column("select spendingitem from spendinglist"));
+            Assert.Equal(new object[] { 7, 8 }, TestDb.Column("select ccode from operlog where userID='110101X' and projectid='" + Xmbh + "'"));
             Assert.True(bll.IsExistXmmx(Xmbh));
             Assert.False(bll.IsExistXmmx("11010120269999"));
         }
@@ -60,9 +55,9 @@ namespace BackEnd.Tests
                 new SpendinglistModel { Projectid = Xmbh, Year = Year, Spendingitem = "今年" } };
             List<TaskBudGetingModel> budget = new List<TaskBudGetingModel> { new TaskBudGetingModel { Projectid = Xmbh, Year = Year, Total = 30, Sqrq = Year } };
             Assert.True(new ProjectApply().Insert(summaries, new List<TaskdivideModel>(), spendings, budget, Year));
-            Assert.Equal(new object[] { "A" }, Column("select Company from ProjectSummary"));
-            Assert.Equal(new object[] { "今年" }, Column("select spendingitem from spendinglist"));
-            Assert.Equal(new object[] { 30.0 }, Column("select hj from taskbudgeting"));
+            Assert.Equal(new object[] { "A" }, TestDb.Column("select Company from ProjectSummary"));
+            Assert.Equal(new object[] { "今年" }, TestDb.Column("select spendingitem from spendinglist"));
+            Assert.Equal(new object[] { 30.0 }, TestDb.Column("select hj from taskbudgeting"));
         }
 
         [Fact]

@@ -125,7 +125,7 @@ namespace BackEnd.Tests
             Assert.True(bll.InsertProjectAfter(new List<ProjectSummaryModel> { new ProjectSummaryModel { Xmmc = "后", Year = Y } }));
             Assert.Single(new DataInOutDal().QueryProjectForAfter("后", Y));
             Assert.True(bll.insertCbEncryptionExport(new List<CbxmmxbModel> { new CbxmmxbModel { Xmbh = P1 }, new CbxmmxbModel { Xmbh = P2 + " " } }));
-            Assert.Equal(new object[] { P1, P2 }, TestDb.Query("select xmbh from cbEncryptionExport").Rows.Cast<DataRow>().Select(r => r[0]));
+            Assert.Equal(new object[] { P1, P2 }, TestDb.Column("select xmbh from cbEncryptionExport"));
             Assert.True(bll.InsertExport(new List<ExportModel> { new ExportModel { Xmbh = P1, Xmmc = "乙", Year = Y, Type = "1", AID = "110101", Aname = "北京市档案馆" } }));
             DataRow export = TestDb.Query("select xmbh,aname,timestemp from Encryptionexport").Rows.Cast<DataRow>().Single();
             Assert.Equal(P1, export["xmbh"]);

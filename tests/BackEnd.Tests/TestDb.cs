@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.Data;
 using System.IO;
+using System.Linq;
 using SqlServerDAL;
 using Xunit;
 
@@ -48,6 +49,12 @@ namespace BackEnd.Tests
         public static DataTable Query(string sql)
         {
             return new SqlHelper().ExecuteQuery(sql, CommandType.Text);
+        }
+
+        /// <summary>The first column of a query's rows.</summary>
+        public static object[] Column(string sql)
+        {
+            return Query(sql).Rows.Cast<DataRow>().Select(r => r[0]).ToArray();
         }
     }
 }
