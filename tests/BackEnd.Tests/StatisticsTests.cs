@@ -37,10 +37,12 @@ namespace BackEnd.Tests
             Assert.Equal("北京市档案馆", beijing.Arname);
             Assert.Equal(3, beijing.Projectnum);
             Assert.Equal(80.5, beijing.Totalmoney);
-            Assert.Equal(1, beijing.ProType4);
-            Assert.Equal(10, beijing.Promoney4);
+            Assert.Equal(new object[] { 2L, 70.5, 0L, 1L, 10.0 }, new object[] { beijing.ProType1, beijing.Promoney1, beijing.ProType2, beijing.ProType4, beijing.Promoney4 });
             Assert.Equal(new[] { "110201", "110101", "110101" }, bll.queryAllProjectCollect("110101,110201").Select(r => r.Jucode));
-            Assert.Equal(4, bll.QueryProjectCollect("", "", "", "").Count);
+            Assert.Equal(new object[] { 1L, 30.0 }, bll.queryAllProjectCollect("110201").Select(r => new object[] { r.ProType2, r.Promoney2 }).Single());
+            List<V_ProjectCollectModel> all = bll.QueryProjectCollect("", "", "", "");
+            Assert.Equal(4, all.Count);
+            Assert.Equal(new object[] { 1L, 40.0 }, all.Where(r => r.Jucode == "120101").Select(r => new object[] { r.ProType3, r.Promoney3 }).Single());
             Assert.Equal(new[] { Y, Y }, bll.QueryProjectCollect("", Y, "", "").Where(r => r.Jucode.StartsWith("110")).Select(r => r.Year));
         }
 
