@@ -2,7 +2,7 @@
 CREATE TABLE province (pcode TEXT PRIMARY KEY, pname TEXT);
 CREATE TABLE city (citycode TEXT PRIMARY KEY, cityname TEXT, provincecode TEXT);
 CREATE TABLE archive (acode TEXT PRIMARY KEY, aname TEXT, aword TEXT, atime TEXT, citycode TEXT, memory INTEGER DEFAULT 0, provinceid TEXT);
-CREATE TABLE jujib (id TEXT PRIMARY KEY, acode TEXT, aword TEXT, aname TEXT, parent TEXT, memory INTEGER DEFAULT 0);
+CREATE TABLE jujib (id TEXT, acode TEXT, aword TEXT, aname TEXT, parent TEXT, memory INTEGER DEFAULT 0);
 CREATE TABLE specialist (scode INTEGER PRIMARY KEY, sname TEXT, sword TEXT, telephone TEXT, memory INTEGER, remark TEXT);
 CREATE TABLE xmmx (id INTEGER    , xmbh TEXT  NOT NULL  , pjcode INT NULL , xmmc TEXT NULL , aID TEXT NULL , sqrq TEXT NULL , sqje REAL NULL ,  xmkssj TEXT NULL ,xmjssj TEXT NULL ,xmjj TEXT NULL , psjg INT NULL , sjpf TEXT NULL , gjjpf TEXT NULL , shbz TEXT NULL , bz TEXT NULL ,isout TEXT NULL , page1 BLOB , page2 BLOB , page3 BLOB , page4 BLOB , page5 BLOB , page6 BLOB , page7 BLOB , page8 BLOB , page9 BLOB , page10 BLOB , page11 BLOB , page12 TEXT ,page13 BLOB , page14 BLOB , page15 BLOB , page16 BLOB , page17 BLOB ,page18 BLOB , specialistresult BLOB ,centerjixiao TEXT,yearje TEXT(20) ,provinceid TEXT(10),
   xmsbcx INTEGER, xmdwmc TEXT, xmnr TEXT, daqkslsm TEXT, zynf TEXT, sszq TEXT, xmjxmb TEXT, remark TEXT, isdelete INTEGER);
@@ -23,6 +23,14 @@ CREATE TABLE participate (projectid TEXT, aID TEXT, leader TEXT, archiveid INTEG
 CREATE TABLE archivePuChaB (Id INTEGER PRIMARY KEY, ArchivesName TEXT, ArchivesCode TEXT, FondsName TEXT, FondsNo TEXT, DosCatalogNo TEXT, DosNo TEXT, DosName TEXT, StartTime TEXT, TermTime TEXT, DocCount INTEGER, PageCount INTEGER, HasDocCat INTEGER, HasDocEleCat INTEGER, DosStatus INTEGER, Digitization INTEGER, Micromation INTEGER, NeedTran INTEGER, IsOpen INTEGER, IsWar INTEGER, ReMark TEXT, Field1 TEXT, Field2 TEXT, Field3 TEXT, Field4 TEXT, Field5 TEXT, CityCode TEXT, ProvinceId TEXT, IsExport INTEGER, RecordStatus INTEGER, RecordDate TEXT);
 CREATE TABLE Encryptionexport (xmbh TEXT, xmmc TEXT, year TEXT, type TEXT, aID TEXT, aname TEXT, timestemp TEXT);
 CREATE TABLE cbEncryptionExport (xmbh TEXT, outTime TEXT);
+
+-- No insert writes the province of a new archive, project or subsidy: it is taken from its city, or its archive.
+CREATE TRIGGER archive_province AFTER INSERT ON archive WHEN new.provinceid IS NULL BEGIN
+  UPDATE archive SET provinceid = (SELECT provincecode FROM city WHERE citycode = new.citycode) WHERE rowid = new.rowid; END;
+CREATE TRIGGER xmmx_province AFTER INSERT ON xmmx WHEN new.provinceid IS NULL BEGIN
+  UPDATE xmmx SET provinceid = (SELECT provinceid FROM archive WHERE acode = new.aID) WHERE rowid = new.rowid; END;
+CREATE TRIGGER afterpj_province AFTER INSERT ON afterpj WHEN new.provinceid IS NULL BEGIN
+  UPDATE afterpj SET provinceid = (SELECT provinceid FROM archive WHERE acode = new.aID) WHERE rowid = new.rowid; END;
 
 CREATE VIEW V_ArchiSetCode AS
   SELECT a.acode, a.aname, c.cityname, p.pname FROM archive a

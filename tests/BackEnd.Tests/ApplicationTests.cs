@@ -44,6 +44,26 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void J8_NewArchiveProjectAndSubsidyTakeTheirProvince()
+        {
+            TestDb.Seeded();
+            Assert.True(new ArchiveBLL().Insert(new ArchiveModel { Acode = "110103", Aname = "东城档案馆", Atime = Year, Citycode = "1101" }));
+            XmmxModel project = Project("东城项目");
+            project.Xmbh = "11010320260001";
+            project.AID = "110103";
+            Assert.True(new ProjectApply().Insert("110101X", project, new List<ProjectSummaryModel>(), new List<TaskdivideModel>(), new List<SpendinglistModel>(), Year));
+            AfterProjectBll subsidies = new AfterProjectBll();
+            Assert.True(subsidies.Insert(new AfterpjModel { AID = "110103", Aname = "补助一" }));
+            Assert.True(subsidies.AfterpjSave(new AfterpjModel { AID = "110103", Aname = "补助二" }));
+
+            Assert.Equal("北京", new ArchiveBLL().QueryProvinceNameByACode("110103"));
+            Assert.Contains("110103", new JujubBLL().QueryArchiveByProvinceID("110").Select(a => a.Acode));
+            Assert.Equal("110", new UserPasswordBLL().QueryForProvince("110103").Single().Provinceid);
+            Assert.Equal("东城项目", new DataInOutBll().QueryXmmxByYearAndProvinceId(Year, "110").Single().Xmmc);
+            Assert.Equal(new[] { "补助一", "补助二" }, new AfterpjDal().QueryAllProject("110", Year).Select(a => a.Aname));
+        }
+
+        [Fact]
         public void J8_FiveListInsertKeepsTheRowsOfTheYearAndWritesTheBudget()
         {
             TestDb.Seeded();
