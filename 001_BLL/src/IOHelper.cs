@@ -104,7 +104,7 @@ namespace BLL
             {
                 return false;
             }
-            using (FileStream fs = new FileStream(fileName, FileMode.OpenOrCreate))
+            using (FileStream fs = new FileStream(fileName, FileMode.Create))
             {
                 lock (fs)
                 {

@@ -214,7 +214,7 @@ namespace SqlServerDAL
             ziduan = ziduan.Select(QuoteIdentifier).ToList();
             if (ziduan.Exists(aaa => aaa.Contains("pjname")))
             {
-                if (proyype.Contains("后补助项目"))
+                if (proyype.Contains("后补助项目") || ziduan.Count == 3)
                 {
                     if (ziduan.Count == 1)
                     {

@@ -223,6 +223,8 @@ namespace BackEnd.Tests
             Assert.Equal("第一行", IOHelper.ReadLine(file));
             Assert.True(IOHelper.ReadHTMLFromDBWrite(file, "<p>x</p>"));
             Assert.Equal("<p>x</p>", IOHelper.Read(file));
+            Assert.True(IOHelper.Write(file, "短"));
+            Assert.Equal("短", IOHelper.Read(file));
             Assert.True(IOHelper.Write(file, new byte[] { 65, 66 }));
             Assert.Equal("AB", IOHelper.Read(file));
 

@@ -91,6 +91,10 @@ namespace BackEnd.Tests
             Assert.Equal(new object[] { "北京", 2, 2L, 70.5 }, new object[] { kind2.Pname, kind2.Pjcode, kind2.Projectnum, kind2.Totalmoney });
             List<V_ProjectCollectModel> byKind = dal.GroupQuery(new List<string> { "year", "pjname" }, new List<string>(), new List<string> { Y }, new List<string> { Kind2 });
             Assert.Equal(new object[] { "110101", 2L, 70.5 }, new object[] { byKind.Single().Jucode, byKind.Single().Projectnum, byKind.Single().Totalmoney });
+            List<V_ProjectCollectModel> threeFields = dal.GroupQuery(new List<string> { "citycode", "year", "pjname" }, new List<string> { "1101", "1102" }, new List<string> { Y },
+                new List<string> { Kind2, "围绕国家档案局提出选题方向和社会关切的专题开发项目" });
+            Assert.Equal(new[] { "北京市档案局 " + Kind2 + " 2", "海淀区档案局 围绕国家档案局提出选题方向和社会关切的专题开发项目 1" },
+                threeFields.Select(r => r.Juname + " " + r.Pjname + " " + r.Projectnum));
             Assert.Equal(new[] { "1102 " + Y + " 1 5", "1101 " + Y + " 1 10", "1101 " + Last + " 1 7" },
                 dal.GroupQuery(new List<string> { "pjname" }, new List<string>(), new List<string>(), new List<string> { "后补助项目" })
                     .Select(r => r.Jucode + " " + r.Year + " " + r.Projectnum + " " + r.Totalmoney).OrderByDescending(r => r));
