@@ -33,7 +33,7 @@ namespace BLL
         {
             List<ArchiveModel> archivelist;
             List<CityModel> cityList = cityDal.QueryByCityname(cityname);
-            archivelist = archivesDal.QueryCity(cityList[0].Citycode);
+            archivelist = cityList.Count > 0 ? archivesDal.QueryCity(cityList[0].Citycode) : new List<ArchiveModel>();
             return archivelist;
         }
 

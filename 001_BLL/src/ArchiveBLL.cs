@@ -61,7 +61,7 @@ namespace BLL
                     flag= ad.UpdateArchiNameByArchiCode(archisetmlist[i]);
                     if (!flag)
                     {
-                        count = i;
+                        count++;
                     }
                 }
             }
@@ -167,7 +167,7 @@ namespace BLL
             ArchivesDal ad = new ArchivesDal();
             List<ArchiveModel> listarchive = new List<ArchiveModel>();
             listarchive = ad.QueryArchiveByProvinceIDAndAname(provinceid,aname);
-            return listarchive[0].Acode;
+            return listarchive.Count > 0 ? listarchive[0].Acode : "";
         }
     }
 }

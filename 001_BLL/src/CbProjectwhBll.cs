@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Model;
 using SqlServerDAL;
 namespace BLL
@@ -97,7 +98,7 @@ namespace BLL
                      for (int j = 0; j < tempcount + 1; j++)
                      {
                          jieguoarchi = listar[j].ToString();
-                         ArchiveModel jg = ad.QueryCode(jieguoarchi)[0];
+                         ArchiveModel jg = ad.QueryCode(jieguoarchi).FirstOrDefault() ?? new ArchiveModel();
                          if (j == 0)
                          {
                              acodename = jg.Aname;
@@ -150,7 +151,7 @@ namespace BLL
                 for (int j = 0; j < tempcount + 1; j++)
                 {
                     jieguoarchi = listar[j].ToString();
-                    ArchiveModel jg = ad.QueryCode(jieguoarchi)[0];
+                    ArchiveModel jg = ad.QueryCode(jieguoarchi).FirstOrDefault() ?? new ArchiveModel();
                     if (j == 0)
                     {
                         acodename = jg.Aname;
@@ -222,8 +223,7 @@ namespace BLL
                
                 for (int i = 0; i < xmbh.Count; i++)
                 {
-                    flag = cbxmmxdal.UpdateXmcxByXmbh(xmbh[i], xmcx[i]);
-                    if (!flag)
+                    if (!cbxmmxdal.UpdateXmcxByXmbh(xmbh[i], xmcx[i]))
                         flag = false;
                 }
                
@@ -246,7 +246,10 @@ namespace BLL
                 if (tempcount == 0)
                 {
                     archiltmodel = ad.QueryCode(tempacodelist); //tempacodelist每个项目合作单位只有一个档案馆
-                    acodename = archiltmodel[0].Aname;
+                    if (archiltmodel.Count > 0)
+                    {
+                        acodename = archiltmodel[0].Aname;
+                    }
                 }
                 else
                 {
@@ -254,7 +257,7 @@ namespace BLL
                     for (int j = 0; j < tempcount + 1; j++)
                     {
                         jieguoarchi = listar[j].ToString();
-                        ArchiveModel jg = ad.QueryCode(jieguoarchi)[0];
+                        ArchiveModel jg = ad.QueryCode(jieguoarchi).FirstOrDefault() ?? new ArchiveModel();
                         if (j == 0)
                         {
                             acodename = jg.Aname;

@@ -355,7 +355,7 @@ namespace BLL
                 return false;
             }
             DirectoryInfo di = new DirectoryInfo(dir);
-            return FindFile(di, fileName);
+            return File.Exists(Path.Combine(dir, fileName)) || FindFile(di, fileName);
         }
 
         /// <summary>

@@ -118,6 +118,7 @@ namespace BackEnd.Tests
 
             Assert.Equal(-1, bll.UpdateAnameByAcode(new List<ArchiveModel>()));
             Assert.Equal(0, bll.UpdateAnameByAcode(new List<ArchiveModel> { new ArchiveModel { Acode = "110102", Aname = "西城区档案馆" } }));
+            Assert.Equal(1, bll.UpdateAnameByAcode(new List<ArchiveModel> { new ArchiveModel { Acode = "119999", Aname = "无" }, new ArchiveModel { Acode = "110102", Aname = "西城区档案馆" } }));
             Assert.Equal("北京市档案馆,西城区档案馆", bll.QueryarchiModelByCodeList("110101,110102"));
             Assert.Equal("海淀档案馆", bll.queryArchiveCodeByName("110201", "110"));
             Assert.Equal("110201", bll.QueryArchiveByProvinceAndAname("110", "海淀档案馆"));

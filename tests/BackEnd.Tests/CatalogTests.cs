@@ -57,6 +57,11 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { "北京市档案馆,西城档案馆" }, bll.QueryXmmx().Where(c => c.Xmsbcx == 2).Select(c => c.Xmdwmc));
             Assert.Equal(new[] { "北京市档案馆", "天津市档案馆", "海淀档案馆" }, bll.QueryXmmx().Where(c => c.Xmsbcx == 1).Select(c => c.Xmdwmc).OrderBy(s => s, StringComparer.Ordinal));
             Assert.Equal(4, bll.QueryGroupAllXMBH(new CbxmmxbModel(), "").Count);
+
+            TestDb.Exec("insert into cbxmmxb(xmbh,xmsbcx,xmdwmc,xmmc,bz,isdelete) values('X1',3,'119999','无馆',0,0),('X2',3,'110101,119999','半馆',0,0)");
+            Assert.Equal(new[] { "", "北京市档案馆," }, bll.QueryXmmx().Where(c => c.Xmsbcx == 3).Select(c => c.Xmdwmc));
+            Assert.Equal("北京市档案馆,", bll.QueryGroup(new CbxmmxbModel { Xmbh = "X2", Bz = 3 }, "").Single().Xmdwmc);
+            Assert.Equal("北京市档案馆,", bll.GroupQueryByKey("X2", "半馆").Xmdwmc);
         }
 
         [Fact]
@@ -82,6 +87,8 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { A1 }, bll.QueryAllWSSXmByBN().Select(c => c.Xmbh));
             Assert.True(bll.UpdateXmcxByXmbh(new List<string> { A2 }, new List<int> { 5 }));
             Assert.Equal(5, bll.GroupQueryByDocumentID(A2, "").Xmsbcx);
+            Assert.False(bll.UpdateXmcxByXmbh(new List<string> { "none", A1 }, new List<int> { 4, 4 }));
+            Assert.Equal(4, bll.GroupQueryByDocumentID(A1, "").Xmsbcx);
             Assert.True(bll.UpdateXmmxByPcode(new List<CbxmmxbModel> { new CbxmmxbModel { Xmbh = A2, Xmsbcx = 6, Xmmc = "目录二改", Zynf = Y } }));
             CbxmmxbModel changed = bll.QueryCbxmmxListByxmbh(A2).Single();
             Assert.Equal(new object[] { 6L, "目录二改", 1L }, new object[] { changed.Xmsbcx, changed.Xmmc, changed.Bz });

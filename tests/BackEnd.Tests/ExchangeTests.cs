@@ -235,6 +235,7 @@ namespace BackEnd.Tests
             Assert.True(IOHelper.CopyDir(new DirectoryInfo(root), root + "3"));
             Assert.Equal("AB", File.ReadAllText(Path.Combine(root + "3", "a.txt")));
             Assert.True(IOHelper.FindFile(root, "b.txt"));
+            Assert.True(IOHelper.FindFile(root, "a.txt"));
             Assert.False(IOHelper.FindFile(root, "c.txt"));
 
             Assert.True(IOHelper.DeleteFile(file));
