@@ -238,9 +238,8 @@ namespace SqlServerDAL
                 }
                 else
                 {
-                    ziduan1 = "substr(atime,1,4)";
                     sql = "select aname,atime,aID,archivename from V_AfterpjProvince "
-                      + " where " + ziduan1 + "in(" + aa + ") ";
+                      + " where " + ziduan1 + " in(" + aa + ") ";
                 }
             }
             else if (ziduan.Count == 2)
@@ -253,8 +252,8 @@ namespace SqlServerDAL
                 {
                     ziduan1 = "substr(atime,1,4)";
                     sql = "select aname,atime,aID,archivename from V_AfterpjProvince "
-                   + " where " + ziduan1 + " =('" + aa + "')"
-                   + "and " + ziduan2 + " in(" + bb + ")";
+                   + " where " + ziduan1 + " =('" + bb + "')"
+                   + "and " + ziduan2 + " in(" + aa + ")";
                 }
                 else
                 {

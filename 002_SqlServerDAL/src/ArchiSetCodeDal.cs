@@ -43,6 +43,11 @@ namespace SqlServerDAL
                     sql = sql + " cityname=@cityname and pname=@pname";
                     parameters = new SQLiteParameter[] { new SQLiteParameter("@cityname", city), new SQLiteParameter("@pname", peovince) };
                 }
+                else
+                {
+                    sql = sql + " pname=@pname";
+                    parameters = new SQLiteParameter[] { new SQLiteParameter("@pname", peovince) };
+                }
             }
             dt = sqlhelper.ExecuteQuery(sql, parameters, CommandType.Text);
             List<Model.V_ArchiSetCodeModel> grantlist = dtToList.ConvertToModel(dt);

@@ -165,7 +165,7 @@ namespace SqlServerDAL
             bool flag = false;
             int value = 0;
             SQLiteConnection conn = sqlhelper.GetConn();
-            SQLiteTransaction tx = conn.BeginTransaction();
+            using SQLiteTransaction tx = conn.BeginTransaction();
             for (int i = 0; i < modelList.Count; i++)
             {
                 ArchivePuChaBModle archivePuChaBModel = modelList[i];

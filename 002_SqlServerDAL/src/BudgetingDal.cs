@@ -104,7 +104,7 @@ namespace SqlServerDAL
         public bool DeleteRecordBeforeInsert(string xmbh,string year)
         {
             bool result = false;
-            string strSql = "Delete from taskbudgeting where projectid=@xmbh and sqrq  =@year";
+            string strSql = "Delete from taskbudgeting where projectid=@xmbh and substr(sqrq,0,5)=@year";
             SQLiteParameter[] param = new SQLiteParameter[]
 		    {
 			new SQLiteParameter("@xmbh",xmbh),

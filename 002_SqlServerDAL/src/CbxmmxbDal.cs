@@ -612,6 +612,26 @@ namespace SqlServerDAL
                     bz1 = bz1 + bz[i] + ",";
                 }
             }
+            string cols = "";
+            for (int i = 0; i < year.Count; i++)
+            {
+                parameters.Add(new SQLiteParameter("@year" + i, year[i]));
+                if (i == year.Count - 1)
+                {
+                    cols = cols + "@year" + i;
+                }
+                else
+                {
+                    cols = cols + "@year" + i + ",";
+                }
+            }
+            //年度与省份
+            string filter = cols != "" ? " and c.zynf in (" + cols + ")" : "";
+            if (!string.IsNullOrEmpty(provinceid))
+            {
+                parameters.Add(new SQLiteParameter("@provinceid", provinceid));
+                filter = filter + " and c.provinceid = @provinceid";
+            }
 
             TBToList<Model.CbxmmxbModel> tblist = new TBToList<Model.CbxmmxbModel>();
             List<Model.CbxmmxbModel> cbxmmbodel;
@@ -621,22 +641,22 @@ namespace SqlServerDAL
             {
                 if (c != "")
                 {
-                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7) and c.bz in (" + bz1 + ")  and  a.citycode in (" + c + ")  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";   
+                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7) and c.bz in (" + bz1 + ")  and  a.citycode in (" + c + ")" + filter + "  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";   
                 }
                 else
                 {
-                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7)  and c.bz in (" + bz1 + ")  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";       
+                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7)  and c.bz in (" + bz1 + ")" + filter + "  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";       
                 }
             }
             else
             {
                 if (c != "")
                 {
-                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7)  and  a.citycode in (" + c + ")  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";    
+                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7)  and  a.citycode in (" + c + ")" + filter + "  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";    
                 }
                 else
                 {
-                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7)  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";     
+                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7)" + filter + "  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";     
                 }
             }
             SqlHelper sqlhelper = new SqlHelper();
@@ -932,7 +952,7 @@ namespace SqlServerDAL
                   new SQLiteParameter("@sszq",cbxmmxbmodel.Sszq),
                   new SQLiteParameter("@xmjxmb",cbxmmxbmodel.Xmjxmb),
                   new SQLiteParameter("@remark",cbxmmxbmodel.Remark),
-                  new SQLiteParameter("@bz",DbType.AnsiString),
+                  new SQLiteParameter("@bz",cbxmmxbmodel.Bz),
                   new SQLiteParameter("@provinceid",cbxmmxbmodel.Provinceid)
             };
 

@@ -37,9 +37,8 @@ namespace SqlServerDAL
     /// <param name="wenjian" >数据库文件路径及名称</param>
     public bool CreateDataBase(string wenjian,string datasource,string password)
     {
-      // Any exception raised while the file is created or the tables are built is caught below,
-      // and its InnerException is rethrown. The method therefore either returns true or throws; it
-      // never returns false.
+      // Any exception raised while the file is created or the tables are built is caught below
+      // and rethrown. The method therefore either returns true or throws; it never returns false.
       try
       {
         //创建文件
@@ -89,9 +88,9 @@ namespace SqlServerDAL
         mycom.ExecuteNonQuery();
         return true;
       }
-      catch (Exception e)
+      catch (Exception)
       {
-        throw e.InnerException;
+        throw;
       }
     }
 
@@ -134,7 +133,7 @@ namespace SqlServerDAL
     {
       // The file is created at StorageFile, but the connection opens StorageDataSource. The two
       // must name the same file for the cbxmmxb table to land in the new file. As in
-      // CreateDataBase, only the InnerException of a failure is rethrown.
+      // CreateDataBase, a failure is rethrown.
       try
       {
         //创建文件
@@ -156,9 +155,9 @@ namespace SqlServerDAL
         mycom.ExecuteNonQuery();
         return true;
       }
-      catch (Exception e)
+      catch (Exception)
       {
-        throw e.InnerException;
+        throw;
       }
     }
     /// <summary>

@@ -1010,7 +1010,7 @@ where [year] > '2000' and " + zdone + " in (" + shengone + ")and " + zdtwo + " i
             {
                 string zdone = ziduan[0];
                 string shengone = listDetail1[0];
-                sql = "select cityname,aname,xmbh,xmmc,[year],pjcode,sum(amount) as totalmoney,count(DISTINCT xmbh) as totalmoney from V_ProjectCollect  where " + zdone + " in (" + shengone + ") AND  [year] > '2000'  GROUP BY cityname,aname,xmbh,xmmc,[year],pjcode";
+                sql = "select cityname,aname,xmbh,xmmc,[year],pjcode,sum(amount) as totalmoney,count(DISTINCT xmbh) as projectnum from V_ProjectCollect  where " + zdone + " in (" + shengone + ") AND  [year] > '2000'  GROUP BY cityname,aname,xmbh,xmmc,[year],pjcode";
             }
             else if (ziduan.Count == 2)
             {
@@ -1018,7 +1018,7 @@ where [year] > '2000' and " + zdone + " in (" + shengone + ")and " + zdtwo + " i
                 string zdtwo = ziduan[1];
                 string shengone = listDetail1[0];
                 string shengtwo = listDetail1[1];
-                sql = "select cityname,aname,xmbh,xmmc,[year],pjcode,sum(amount) as totalmoney,count(DISTINCT xmbh) as totalmoney from V_ProjectCollect  where " + zdone + " in(" + shengone + ")and " + zdtwo + " in(" + shengtwo + ") AND  [year] > '2000'  GROUP BY cityname,aname,xmbh,xmmc,[year],pjcode";
+                sql = "select cityname,aname,xmbh,xmmc,[year],pjcode,sum(amount) as totalmoney,count(DISTINCT xmbh) as projectnum from V_ProjectCollect  where " + zdone + " in(" + shengone + ")and " + zdtwo + " in(" + shengtwo + ") AND  [year] > '2000'  GROUP BY cityname,aname,xmbh,xmmc,[year],pjcode";
             }
             else if (ziduan.Count == 3)
             {
@@ -1028,7 +1028,7 @@ where [year] > '2000' and " + zdone + " in (" + shengone + ")and " + zdtwo + " i
                 string shengone = listDetail1[0];
                 string shengtwo = listDetail1[1];
                 string shengthree = listDetail1[2];
-                sql = "select cityname,aname,xmbh,xmmc,[year],pjcode,sum(amount) as totalmoney,count(DISTINCT xmbh) as totalmoney from V_ProjectCollect  where " + zdone + " in(" + shengone + ")and " + zdtwo + " in(" + shengtwo + ")and " + zdthree + " in(" + shengthree + ") AND  [year] > '2000'  GROUP BY cityname,aname,xmbh,xmmc,[year],pjcode";
+                sql = "select cityname,aname,xmbh,xmmc,[year],pjcode,sum(amount) as totalmoney,count(DISTINCT xmbh) as projectnum from V_ProjectCollect  where " + zdone + " in(" + shengone + ")and " + zdtwo + " in(" + shengtwo + ")and " + zdthree + " in(" + shengthree + ") AND  [year] > '2000'  GROUP BY cityname,aname,xmbh,xmmc,[year],pjcode";
             }
             else if (ziduan.Count == 4)
             {
@@ -1040,7 +1040,7 @@ where [year] > '2000' and " + zdone + " in (" + shengone + ")and " + zdtwo + " i
                 string shengtwo = listDetail1[1];
                 string shengthree = listDetail1[2];
                 string shengfour = listDetail1[3];
-                sql = "select cityname,aname,xmbh,xmmc,[year],pjcode,sum(amount) as totalmoney,count(DISTINCT xmbh) as totalmoney from V_ProjectCollect  where " + zdone + " in(" + shengone + ")and " + zdtwo + " in(" + shengtwo + ")and " + zdthree + " in(" + shengthree + ")and " + zdfour + " in(" + shengfour + ") AND  [year] > '2000'  GROUP BY cityname,aname,xmbh,xmmc,[year],pjcode";
+                sql = "select cityname,aname,xmbh,xmmc,[year],pjcode,sum(amount) as totalmoney,count(DISTINCT xmbh) as projectnum from V_ProjectCollect  where " + zdone + " in(" + shengone + ")and " + zdtwo + " in(" + shengtwo + ")and " + zdthree + " in(" + shengthree + ")and " + zdfour + " in(" + shengfour + ") AND  [year] > '2000'  GROUP BY cityname,aname,xmbh,xmmc,[year],pjcode";
             }
             SqlHelper getgroupdetail = new SqlHelper();
             collectdb = getgroupdetail.ExecuteQuery(sql, CommandType.Text);
@@ -1152,7 +1152,7 @@ where [year] > '2000' and " + zdone + " in (" + shengone + ")and " + zdtwo + " i
                 }
                 else
                 {
-                    zdone = "substr(sqrq,1,4)";
+                    zdone = QuoteIdentifier(zdone);
                     sql = "select xmbh,xmmc,aname,sqrq from V_ProjectCity  where " + zdone + "in(" + shengone + ") ";
                 }
             }
@@ -1165,7 +1165,7 @@ where [year] > '2000' and " + zdone + " in (" + shengone + ")and " + zdtwo + " i
                 if (zdone == "year")
                 {
                     zdone = "substr(sqrq,1,4)";
-                    sql = "select xmbh,xmmc,aname,sqrq from V_ProjectCity  where " + zdone + " =(" + "'" + shengone + "'" + ")and " + QuoteIdentifier(zdtwo) + " in(" + shengtwo + ")";
+                    sql = "select xmbh,xmmc,aname,sqrq from V_ProjectCity  where " + zdone + " =(" + "'" + shengtwo + "'" + ")and " + QuoteIdentifier(zdtwo) + " in(" + shengone + ")";
                 }
                 else
                 {

@@ -151,7 +151,7 @@ namespace SqlServerDAL
         public bool DeleteRecordBeforeInsert(string xmbh, string prjYear)
         {
             bool isSuccess = false;
-            string sql = "Delete from ProjectSummary where xmbh=@xmbh and sqrq  =@year";
+            string sql = "Delete from ProjectSummary where xmbh=@xmbh and substr(sqrq,0,5)=@year";
             SQLiteParameter[] sps = new SQLiteParameter[]{
                 new SQLiteParameter("@xmbh",xmbh),
                 new SQLiteParameter("@year",prjYear)

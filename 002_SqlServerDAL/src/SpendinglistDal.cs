@@ -78,7 +78,7 @@ namespace SqlServerDAL
         public bool DeleteRecordBeforeInsert(string xmbh, string prjYear)
         {
             bool isSuccess = false;
-            string sql = "Delete from spendinglist where projectid=@xmbh and sqrq  =@year";
+            string sql = "Delete from spendinglist where projectid=@xmbh and substr(sqrq,0,5)=@year";
             SQLiteParameter[] sps = new SQLiteParameter[]{
                 new SQLiteParameter("@xmbh",xmbh),
                 new SQLiteParameter("@year",prjYear)

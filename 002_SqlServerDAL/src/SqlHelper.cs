@@ -275,7 +275,7 @@ namespace SqlServerDAL
             }
             catch (Exception)
             {
-                
+                throw;
             }
            
         }

@@ -83,49 +83,54 @@ namespace SqlServerDAL
             foreach (DataRow row in dt.Rows)
             {
                 info = new T();
-                // index advances only when a property of a handled type is read, so the nth
-                // string, int, bool, DateTime, float or double property takes the nth name from
-                // listColumnName; properties of other types consume no name.
+                // index advances once for every property, in step with listColumnName; a property
+                // of a type not handled below takes its entry and sets nothing.
                 int index = 0;
                 foreach (PropertyInfo p in propertyInfoArray)
                 {
+                    string column = listColumnName[index++];
+                    // A property with no column or no setter keeps its default, and so does one
+                    // that is not a string when the column holds a database null.
+                    if (column == null || !p.CanWrite || (p.PropertyType != typeof(string) && row[column] == DBNull.Value))
+                    {
+                        continue;
+                    }
                     // string类型
                     if (p.PropertyType == typeof(string))
                     {
                         // DBNull.ToString gives an empty string, so null columns become empty
-                        // strings here, while the number, bool and date parses below throw
-                        // FormatException on them.
-                        p.SetValue(info, row[listColumnName[index++]].ToString(), null);
+                        // strings here.
+                        p.SetValue(info, row[column].ToString(), null);
                     }
                     // int类型
                     else if (p.PropertyType == typeof(int))
                     {
                         // int.Parse also throws on text outside the int range, for example a
                         // column holding 3000000000.
-                        p.SetValue(info, int.Parse(row[listColumnName[index++]].ToString()), null);
+                        p.SetValue(info, int.Parse(row[column].ToString()), null);
                     }
                     // Bool类型
                     else if (p.PropertyType == typeof(bool))
                     {
                         // bool.Parse accepts only True or False text, in any case, so a column
                         // holding 1 or 0 throws.
-                        p.SetValue(info, bool.Parse(row[listColumnName[index++]].ToString()), null);
+                        p.SetValue(info, bool.Parse(row[column].ToString()), null);
                     }
                     // DateTime类型
                     else if (p.PropertyType == typeof(DateTime))
                     {
                         // Parsed with the current culture's date format.
-                        p.SetValue(info, DateTime.Parse(row[listColumnName[index++]].ToString()), null);
+                        p.SetValue(info, DateTime.Parse(row[column].ToString()), null);
                     }
                     // float类型
                     else if (p.PropertyType == typeof(float))
                     {
-                        p.SetValue(info, float.Parse(row[listColumnName[index++]].ToString()), null);
+                        p.SetValue(info, float.Parse(row[column].ToString()), null);
                     }
                     // Double类型
                     else if (p.PropertyType == typeof(double))
                     {
-                        p.SetValue(info, double.Parse(row[listColumnName[index++]].ToString()), null);
+                        p.SetValue(info, double.Parse(row[column].ToString()), null);
                     }
                 }
                 listValue.Add(info);
@@ -139,20 +144,21 @@ namespace SqlServerDAL
         {
             PropertyInfo[] propertyInfoArray = typeof(T).GetProperties();
             // Order follows T's properties, not the columns, which lets ToList index this list in
-            // step with its own property loop.
+            // step with its own property loop: one entry a property, null when no column has its name.
             List<string> listColumnName = new List<string>(dcc.Count);
             foreach (PropertyInfo p in propertyInfoArray)
             {
+                string name = null;
                 foreach (DataColumn dc in dcc)
                 {
-                    // Case-insensitive substring test: property Id matches column Id and also a
-                    // column named PId, adding both, while a property with no matching column adds
-                    // nothing.
-                    if (dc.ColumnName.ToLower().Contains(p.Name.ToLower()))
+                    // Case-insensitive test of the whole name: property Id matches column ID but
+                    // not a column named PId.
+                    if (dc.ColumnName.ToLower() == p.Name.ToLower())
                     {
-                        listColumnName.Add(dc.ColumnName);
+                        name = dc.ColumnName;
                     }
                 }
+                listColumnName.Add(name);
             }
             return listColumnName;
         }
@@ -174,7 +180,9 @@ namespace SqlServerDAL
                 PropertyInfo[] propertys = list[0].GetType().GetProperties();
                 foreach (PropertyInfo pi in propertys)
                 {
-                    result.Columns.Add(pi.Name, pi.PropertyType);
+                    // DataColumn takes no Nullable type, so a nullable property gets a column of its
+                    // underlying type.
+                    result.Columns.Add(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                 }
 
                 for (int i = 0; i < list.Count; i++)

@@ -76,7 +76,7 @@ namespace SqlServerDAL
         public bool DeleteRecordBeforeInsert(string xmbh, string year)
         {
             bool isSuccess = false;
-            string sql = "Delete from taskdivide where projectid=@xmbh and sqrq  =@year";
+            string sql = "Delete from taskdivide where projectid=@xmbh and substr(sqrq,0,5)=@year";
             SQLiteParameter[] sps = new SQLiteParameter[]{
                 new SQLiteParameter("@xmbh",xmbh),
                 new SQLiteParameter("@year",year)

@@ -125,6 +125,7 @@ namespace BackEnd.Tests
             Assert.Equal("天津", bll.QueryProvinceNameByACode("120101"));
             Assert.Equal(new[] { "110101", "110102", "110201", "110103" }, bll.QueryArchivesForTree("110000").Select(a => a.Acode));
             Assert.Equal("海淀档案馆", bll.QueeryGroupArchi(new List<V_ArchiSetCodeModel> { new V_ArchiSetCodeModel { Aname = "", Cityname = "海淀区", Pname = "北京" } }).Single().Aname);
+            Assert.Equal("天津市档案馆", bll.QueeryGroupArchi(new List<V_ArchiSetCodeModel> { new V_ArchiSetCodeModel { Aname = "", Cityname = "", Pname = "天津" } }).Single().Aname);
 
             AfterProjectBll after = new AfterProjectBll();
             Assert.Equal("110201", after.QueryByCityName("海淀区").Single().Acode);

@@ -144,6 +144,10 @@ namespace BackEnd.Tests
             new TaskdivideDal().Insert(new TaskdivideModel { Projectid = Xmbh, Sqrq = Year });
             new SpendinglistDal().Insert(new SpendinglistModel { Projectid = Xmbh, Sqrq = Year });
             new BudgetingDal().Insert(new TaskBudGetingModel { Projectid = Xmbh, Sqrq = Year });
+            new ProjectSummaryDal().Insert(new ProjectSummaryModel { Xmbh = Xmbh, Sqrq = Year + "-03-01" });
+            new TaskdivideDal().Insert(new TaskdivideModel { Projectid = Xmbh, Sqrq = Year + "-03-01" });
+            new SpendinglistDal().Insert(new SpendinglistModel { Projectid = Xmbh, Sqrq = Year + "-03-01" });
+            new BudgetingDal().Insert(new TaskBudGetingModel { Projectid = Xmbh, Sqrq = Year + "-03-01" });
             Assert.True(WordUtil.DeleteRecordBeforeInsert(Xmbh, Year));
             Assert.Equal(new object[] { 0L, 0L, 0L, 0L, 0L }, TestDb.Query("select (select count(*) from xmmx where xmbh='" + Xmbh + "'),(select count(*) from taskdivide),"
                 + "(select count(*) from spendinglist),(select count(*) from ProjectSummary),(select count(*) from taskbudgeting)").Rows[0].ItemArray);

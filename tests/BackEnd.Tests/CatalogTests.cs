@@ -116,6 +116,7 @@ namespace BackEnd.Tests
             Assert.True(new CbProjectwhBll().InsertCbxmmxb(list));
             CbxmmxbDal dal = new CbxmmxbDal();
             Assert.Equal("110101,110102", dal.LiteQueryCbxmmxbById(A2).Single().Xmdwmc);
+            Assert.Equal(2, dal.LiteQueryCbxmmxbById(T1).Single().Bz);
             Assert.True(dal.LiteUpdateCbxmmxById(new CbxmmxbModel { Xmbh = A2, Xmmc = "改", Bz = 1, Provinceid = "110" }));
             CbxmmxbModel stored = dal.LiteQueryCbxmmxbById(A2).Single();
             Assert.Equal(new object[] { "改", 1L }, new object[] { stored.Xmmc, stored.Bz });
@@ -132,6 +133,8 @@ namespace BackEnd.Tests
             Assert.Equal(new object[] { "北京市档案局", 2L, 2L }, new object[] { beijing.Cityname, beijing.XmNum0, beijing.Projectnum });
             Assert.Empty(bll.GroupQuery("1101", "", 1, ""));
             Assert.Equal(new[] { "海淀档案馆" }, bll.GroupQuery("1101,1102", "", 1, 0, "").Select(c => c.Arname));
+            Assert.Equal(new[] { "海淀档案馆" }, bll.GroupQuery("", "2025", 3, "").Select(c => c.Arname));
+            Assert.Equal(new[] { "天津市档案馆" }, bll.GroupQuery("", "", 3, "120").Select(c => c.Arname));
             Assert.Equal(3, bll.queryAllGroup("").Count);
             Assert.Equal(new[] { "北京市 0 " + Y + " 2", "海淀区 1 2025 1", "天津市 2 " + Y + " 1" },
                 bll.queryAllGroup().Select(c => c.Cityname + " " + c.Bz + " " + c.Nf + " " + c.XmNum).OrderBy(s => s.Substring(3)));
@@ -183,6 +186,8 @@ namespace BackEnd.Tests
             Assert.True(new SqlHelper().PushDocToSQLiteImportFile(Y, ref paths));
             new SqlHelper().PullDocToSQLiteImportFile(stored.Id.ToString(), doc + ".back");
             Assert.Equal(new byte[] { 0, 9, 255, 0 }, File.ReadAllBytes(doc + ".back"));
+            TestDb.Exec("update Importantfile set applypage=null");
+            Assert.Throws<InvalidCastException>(() => new SqlHelper().PullDocToSQLiteImportFile(stored.Id.ToString(), doc + ".none"));
 
             Assert.True(bll.DeleteImportantFile(Y));
             Assert.Empty(bll.QueryFileByyear(Y));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using BLL;
@@ -59,6 +60,9 @@ namespace BackEnd.Tests
             Assert.True(bll.LinkDataBase("Data Source=" + file + ";Password=YOUR_DB_PASSWORD", ""));
             Assert.False(bll.LinkStorage("Data Source=" + Path.Combine(file, "no", "such.db"), ""));
             Assert.False(bll.LinkDataBase("Data Source=" + Path.Combine(file, "no", "such.db"), ""));
+            string missing = Path.Combine(file + "-no", "such.db");
+            Assert.Throws<DirectoryNotFoundException>(() => bll.CreateDataBase(missing, missing, ""));
+            Assert.Throws<DirectoryNotFoundException>(() => bll.CreateStorage(missing, missing, ""));
         }
 
         [Fact]
@@ -110,6 +114,11 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { "补助一", "补助二" }, bll.QueryAfterPjByTimeAndcity("", Y).Select(a => a.Aname));
             V_AfterpjProvinceModel haidian = bll.QueryAfterPjByTimeAndcity("海淀区", Y).Single();
             Assert.Equal(new[] { "补助二", "海淀档案馆", "110201" }, new[] { haidian.Aname, haidian.Archivename, haidian.AID });
+            Assert.Equal(new[] { P2 }, bll.QueryDataByTimeAndcity("海淀区", "").Select(x => x.Xmbh));
+            Assert.Equal(new[] { "补助二" }, bll.QueryAfterPjByTimeAndcity("海淀区", "").Select(a => a.Aname));
+            List<string> yearFirst = new List<string> { "year", "cityname" };
+            Assert.Equal(new[] { P2 }, new ProjectCollectDal().ExportGroupQuery(yearFirst, new List<string> { "海淀区" }, Y).Select(x => x.Xmbh));
+            Assert.Equal(new[] { "补助二" }, new AfterpjDal().ExportGroupQuery(yearFirst, new List<string> { "海淀区" }, Y).Select(a => a.Aname));
         }
 
         [Fact]
@@ -186,6 +195,11 @@ namespace BackEnd.Tests
             DataTable first = bll.QueryPuChaList1().Tables["archivePuChaB"];
             Assert.Equal(20, first.Rows.Count);
             Assert.Equal("甲", first.Rows[1]["ArchivesName"]);
+
+            List<ArchivePuChaBModle> clash = new List<ArchivePuChaBModle> { new ArchivePuChaBModle { Id = 90000, ArchivesName = "丙" }, new ArchivePuChaBModle { Id = 90000, ArchivesName = "丁" } };
+            Assert.Throws<SQLiteException>(() => bll.InsertArchivePuChaBs(clash));
+            Assert.True(new ArchivePuChaBBll().InsertArchivePuChaB(new ArchivePuChaBModle { ArchivesName = "戊" }));
+            Assert.Equal(new[] { "戊" }, new ArchivePuChaBBll().QueryPuChaList().Skip(20004).Select(r => r.ArchivesName));
         }
 
         [Fact]
@@ -263,6 +277,30 @@ namespace BackEnd.Tests
             DataTable back = convert.ToDataTableTow(cities);
             Assert.Equal(new[] { "Citycode", "Cityname", "Provincecode" }, back.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal("1101", back.Rows[0]["Citycode"]);
+            Assert.Equal(DBNull.Value, convert.ToDataTableTow(new List<ArchivePuChaBModle> { new ArchivePuChaBModle { ArchivesName = "甲" } }).Rows[0]["Id"]);
+        }
+
+        public class CityView
+        {
+            public string Cityname { get; set; }
+            public string Citycode { get { return "固定"; } }
+        }
+
+        [Fact]
+        public void J25_ToListMatchesEachPropertyToItsOwnColumn()
+        {
+            TestDb.Seeded();
+            TestDb.Exec("insert into taskdivide(id,aID,projectid,year,task,amount,ispart,sqrq) values(1,'110101','p1','2026','整理',3.5,1,'2026'),(2,'110201','p2','2026','编目',null,0,'2026')");
+            TBToList<TaskdivideModel> convert = new TBToList<TaskdivideModel>();
+            List<TaskdivideModel> tasks = convert.ToList(TestDb.Query("select * from taskdivide"));
+            Assert.Equal(new[] { "110101 p1 整理 3.5", "110201 p2 编目 0" }, tasks.Select(t => t.AID + " " + t.Projectid + " " + t.Task + " " + t.Amount));
+            TaskdivideModel partial = convert.ToList(TestDb.Query("select projectid,task from taskdivide")).First();
+            Assert.Equal(new[] { null, "p1", "整理" }, new[] { partial.AID, partial.Projectid, partial.Task });
+            TestDb.Exec("insert into afterpj(id,aID,aname,provinceid) values('g1','110101','补助','110')");
+            AfterpjModel after = new TBToList<AfterpjModel>().ToList(TestDb.Query("select * from afterpj")).Single();
+            Assert.Equal(new[] { "g1", "110101", "110" }, new[] { after.Id, after.AID, after.Provinceid });
+            CityView city = new TBToList<CityView>().ToList(TestDb.Query("select * from city where citycode='1102'")).Single();
+            Assert.Equal(new[] { "海淀区", "固定" }, new[] { city.Cityname, city.Citycode });
         }
     }
 }

@@ -54,6 +54,7 @@ namespace BackEnd.Tests
             V_ProjectCollectModel agreed = bll.QueryXMMX("北京市", Y, Kind2, "同意立项").Single();
             Assert.Equal("乙", agreed.Xmmc);
             Assert.Equal(50.5, agreed.Totalmoney);
+            Assert.Equal(1, agreed.Projectnum);
             Assert.Equal(new[] { "丙", "丁" }, bll.QueryXMMX("北京市,海淀区", "", "", "调整后立项,不予立项").Select(r => r.Xmmc));
             Assert.Equal(new[] { "甲" }, bll.QueryXMMX("", Last, "国家重点档案目录基础体系建设项目", "").Select(r => r.Xmmc));
             Assert.Equal(new[] { "戊" }, bll.QueryXMMX("天津市", "", "区域性国家重点档案保护中心建设项目", "").Select(r => r.Xmmc));
