@@ -490,7 +490,7 @@ namespace SqlServerDAL
             }
             catch
             {
-
+                throw;
             }
 
         }

@@ -533,9 +533,10 @@ namespace SqlServerDAL
         {
             DataTable dt = new DataTable();
             List<Model.CbxmmxbModel> projectmodel = new List<Model.CbxmmxbModel>();
-            string sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7) GROUP BY cityname,arname,aid ORDER BY aid,a.acode aSC";
+            string sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7)" + (string.IsNullOrEmpty(provinceid) ? "" : " AND c.provinceid = @provinceid") + " GROUP BY cityname,arname,aid ORDER BY aid,a.acode aSC";
+            SQLiteParameter[] parameters = { new SQLiteParameter("@provinceid", provinceid) };
             SqlHelper sqlhelper = new SqlHelper();
-            dt = sqlhelper.ExecuteQuery(sql, CommandType.Text);
+            dt = sqlhelper.ExecuteQuery(sql, parameters, CommandType.Text);
             projectmodel = dtToList.ConvertToModel(dt);
             return projectmodel;
        

@@ -45,7 +45,7 @@ namespace SqlServerDAL
         SQLiteConnection.CreateFile(wenjian);
         // The connection string is built with SQLiteConnectionStringBuilder, so DataSource and
         // Password are escaped and joined into the form System.Data.SQLite expects.
-        SQLiteConnection mycon = new SQLiteConnection();
+        using SQLiteConnection mycon = new SQLiteConnection();
         SQLiteConnectionStringBuilder mycsb = new SQLiteConnectionStringBuilder();
         mycsb.DataSource = wenjian;
         // The file was created empty just above, so setting Password on the builder makes every
@@ -57,7 +57,7 @@ namespace SqlServerDAL
         // CreateFile just used.
         mycon.Open();
         //创建命令段
-        SQLiteCommand mycom = new SQLiteCommand();
+        using SQLiteCommand mycom = new SQLiteCommand();
         mycom.Connection = mycon;
         // id is declared INTEGER but not as a primary key, so SQLite does not fill it in.
         // Insertxmmx never sets id, so it stays NULL, and the other methods find xmmx rows by xmbh
@@ -107,7 +107,7 @@ namespace SqlServerDAL
       // True means only that Open succeeded; any exception becomes false.
       try
       {
-        SQLiteConnection mycon = new SQLiteConnection(datasource);
+        using SQLiteConnection mycon = new SQLiteConnection(datasource);
         SQLiteCommand mycom = new SQLiteCommand();
         mycom.Connection = mycon;
         mycon.Open();
@@ -138,14 +138,14 @@ namespace SqlServerDAL
       {
         //创建文件
         SQLiteConnection.CreateFile(StorageFile);
-        SQLiteConnection mycon = new SQLiteConnection();
+        using SQLiteConnection mycon = new SQLiteConnection();
         SQLiteConnectionStringBuilder mycsb = new SQLiteConnectionStringBuilder();
         mycsb.DataSource = StorageDataSource;
         mycsb.Password = "YOUR_DB_PASSWORD";
         mycon.ConnectionString = mycsb.ToString();
         mycon.Open();
         //创建命令段
-        SQLiteCommand mycom = new SQLiteCommand();
+        using SQLiteCommand mycom = new SQLiteCommand();
         mycom.Connection = mycon;
         // cbxmmxb is the only table in this store. Its id has no primary key, so rows are told
         // apart by xmbh and provinceid.
@@ -172,7 +172,7 @@ namespace SqlServerDAL
       // failure to open it returns false instead of throwing.
       try
       {
-        SQLiteConnection mycon = new SQLiteConnection(StorageDataSource);
+        using SQLiteConnection mycon = new SQLiteConnection(StorageDataSource);
         mycon.Open();
         return true;
       }
@@ -754,11 +754,10 @@ namespace SqlServerDAL
     {
       sqlitehelper = new SQLiteHelper();
       bool pdValue = false;
-      // The WHERE clause uses projectid only. Every spendinglist row of that project, in every
-      // year and for every spending item, receives the same aID, year, spendingitem, amount,
+      // The row is found by projectid, year and spendingitem, and gets the model's aID, amount,
       // explain and ispart; sqrq is left unchanged.
       string SQL =
-        "update spendinglist set aID=@aID,year=@year,spendingitem=@spendingitem,amount=@amount,explain=@explain,ispart=@ispart where projectid=@projectid ";
+        "update spendinglist set aID=@aID,year=@year,spendingitem=@spendingitem,amount=@amount,explain=@explain,ispart=@ispart where projectid=@projectid and year=@year and spendingitem=@spendingitem";
 
       SQLiteParameter[] cmdparms = {  new SQLiteParameter("@aID",spendinglist.AID),
                                       new SQLiteParameter("@projectid",spendinglist.Projectid),

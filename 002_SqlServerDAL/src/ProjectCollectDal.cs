@@ -744,7 +744,7 @@ where [year] > '2000' and " + zdone + " in (" + shengone + ")and " + zdtwo + " i
                          " GROUP BY\taID,substr(x.sqrq, 0, 5)) t1 " +
                          " INNER JOIN archive ar ON ar.acode = t1.aID " +
                          " INNER JOIN jujib ju ON ar.citycode = ju.id " +
-                         " where ar.acode in (" + strSheng + ") " +
+                         (strSheng == "'" ? "" : " where ar.acode in (" + strSheng + ") ") +
                          " ORDER BY t1.aID desc";
             projectcollectdb = sqlhelper.ExecuteQuery(sql, CommandType.Text);
             responecode = projectcollecttolist.ConvertToModel(projectcollectdb);

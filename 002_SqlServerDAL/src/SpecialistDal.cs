@@ -36,10 +36,10 @@ namespace SqlServerDAL
         public bool CPWDByExperID(SpecialistModel sm)
         {
             bool isSuccess = false;
-            string sql = "update specialist set sword=@pwd where sname=@sname";
+            string sql = "update specialist set sword=@pwd where scode=@scode";
             SQLiteParameter[] sps = new SQLiteParameter[]{
                 new SQLiteParameter("@pwd",sm.Sword),
-                 new SQLiteParameter("@sname",sm.Sname),
+                 new SQLiteParameter("@scode",sm.Scode),
             };
             int iResult = sqlhelper.ExecuteNonQuery(sql, sps, CommandType.Text);
             if (iResult > 0)

@@ -89,7 +89,7 @@ namespace SqlServerDAL
         //收集单位上传矿权证等附件
         public bool PushDocToSQLite(string sTableName, string nId, ref string[] arrFields, ref string[] arrFilePath)
         {
-            SQLiteCommand cmd = GetConn().CreateCommand();
+            SQLiteCommand cmd = conn.CreateCommand();
             string strUpdate;
             strUpdate = string.Format("UPDATE {0} SET ", sTableName);
             for (int i = 0; i < arrFields.Length; i++)
@@ -114,7 +114,16 @@ namespace SqlServerDAL
                 param.Value = byData;
                 cmd.Parameters.Add(param);
             }
-            return cmd.ExecuteNonQuery() > 0;
+            try
+            {
+                GetConn();
+                return cmd.ExecuteNonQuery() > 0;
+            }
+            finally
+            {
+                cmd.Dispose();
+                conn.Close();
+            }
         }
 
         /// <summary>
@@ -126,7 +135,7 @@ namespace SqlServerDAL
         public void PullDocFromSQLite(string xmbh, ref string[] arrFields, ref string[] arrFilePath)
         {
             string strSQL = "select * from xmmx where xmbh=@xmbh";
-            SQLiteDataAdapter dadapter = new SQLiteDataAdapter(strSQL, GetConn());
+            SQLiteDataAdapter dadapter = new SQLiteDataAdapter(strSQL, conn);
             dadapter.SelectCommand.Parameters.Add(new SQLiteParameter("@xmbh", xmbh));
             DataTable dt = new DataTable();
             dadapter.Fill(dt);
@@ -154,7 +163,7 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool PushDocToSQLiteHouBuZhu(string sTableName, AfterpjModel model, ref string[] arrFields, ref string[] arrFilePath)
         {
-            SQLiteCommand cmd = GetConn().CreateCommand();
+            SQLiteCommand cmd = conn.CreateCommand();
             string strUpdate;
             strUpdate = string.Format("UPDATE {0} SET ", sTableName);
             for (int i = 0; i < arrFields.Length; i++)
@@ -183,7 +192,16 @@ namespace SqlServerDAL
                 param.Value = byData;
                 cmd.Parameters.Add(param);
             }
-            return cmd.ExecuteNonQuery() > 0;
+            try
+            {
+                GetConn();
+                return cmd.ExecuteNonQuery() > 0;
+            }
+            finally
+            {
+                cmd.Dispose();
+                conn.Close();
+            }
         }
 
         ///从Sql语句中考虑附件
@@ -191,7 +209,7 @@ namespace SqlServerDAL
         {
             string strSQL = "select * from afterpj where id=@id";
 
-            SQLiteDataAdapter dadapter = new SQLiteDataAdapter(strSQL, GetConn());
+            SQLiteDataAdapter dadapter = new SQLiteDataAdapter(strSQL, conn);
             dadapter.SelectCommand.Parameters.Add(new SQLiteParameter("@id", xmbh));
 
             DataTable dt = new DataTable();
@@ -218,7 +236,7 @@ namespace SqlServerDAL
         {
             string[] arrFields = new string[1] { "applypage" };
             string sTableName = "Importantfile";
-            SQLiteCommand cmd = GetConn().CreateCommand();
+            SQLiteCommand cmd = conn.CreateCommand();
             string strUpdate;
             strUpdate = string.Format("UPDATE {0} SET ", sTableName);
             for (int i = 0; i < arrFields.Length; i++)
@@ -243,7 +261,16 @@ namespace SqlServerDAL
                 param.Value = byData;
                 cmd.Parameters.Add(param);
             }
-            return cmd.ExecuteNonQuery() > 0;
+            try
+            {
+                GetConn();
+                return cmd.ExecuteNonQuery() > 0;
+            }
+            finally
+            {
+                cmd.Dispose();
+                conn.Close();
+            }
         }
 
         /// <summary>
@@ -257,7 +284,7 @@ namespace SqlServerDAL
             {
                 string strSQL = "select * from Importantfile where id=@id";
 
-                SQLiteDataAdapter dadapter = new SQLiteDataAdapter(strSQL, GetConn());
+                SQLiteDataAdapter dadapter = new SQLiteDataAdapter(strSQL, conn);
                 dadapter.SelectCommand.Parameters.Add(new SQLiteParameter("@id", nId));
 
                 DataTable dt = new DataTable();

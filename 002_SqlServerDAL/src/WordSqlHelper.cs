@@ -16,7 +16,7 @@ namespace SqlServerDAL
     {
         private bool PushDocToSQLite(ref SQLiteConnection conn, string sTableName, int nId, ref string[] arrFields, ref string[] arrFilePath)
         {
-            SQLiteCommand cmd = conn.CreateCommand();
+            using SQLiteCommand cmd = conn.CreateCommand();
             string sSQL = string.Format("UPDATE {0} SET ", sTableName);
             for (int i = 0; i < arrFields.Length; i++)
             {

@@ -465,7 +465,8 @@ namespace SqlServerDAL
         {
             try
             {
-                string sql = "update xmmx set page18=Null where xmbh=@xmbh and substr(sqrq,0,5)=@year";
+                //只确认该年度的记录存在,旧文件保留到新文件写入为止
+                string sql = "update xmmx set page18=page18 where xmbh=@xmbh and substr(sqrq,0,5)=@year";
 
                 SQLiteParameter[] para ={ 
                                       new SQLiteParameter("@xmbh",model.Xmbh),
@@ -542,6 +543,7 @@ namespace SqlServerDAL
             }
             catch
             {
+                throw;
             }
         }
         #endregion

@@ -53,10 +53,12 @@ namespace BackEnd.Tests
 
             SpecialistDal experts = new SpecialistDal();
             Assert.True(experts.Insert(new SpecialistModel { Sname = "李四", Sword = "s", Telephone = "010", Remark = "r" }));
-            Assert.True(experts.CPWDByExperID(new SpecialistModel { Sname = "李四", Sword = "t" }));
+            Assert.True(experts.Insert(new SpecialistModel { Sname = "李四", Sword = "s" }));
+            Assert.True(experts.CPWDByExperID(new SpecialistModel { Scode = 2, Sname = "李四", Sword = "t" }));
             SpecialistModel expert = experts.QueryByExperID("2").Single();
             Assert.Equal("t", expert.Sword);
             Assert.Equal("010", expert.Telephone);
+            Assert.Equal("s", experts.QueryByExperID("3").Single().Sword);
         }
 
         [Fact]

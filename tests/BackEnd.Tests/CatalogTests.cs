@@ -136,6 +136,7 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { "海淀档案馆" }, bll.GroupQuery("", "2025", 3, "").Select(c => c.Arname));
             Assert.Equal(new[] { "天津市档案馆" }, bll.GroupQuery("", "", 3, "120").Select(c => c.Arname));
             Assert.Equal(3, bll.queryAllGroup("").Count);
+            Assert.Equal("天津市档案馆", bll.queryAllGroup("120").Single().Arname);
             Assert.Equal(new[] { "北京市 0 " + Y + " 2", "海淀区 1 2025 1", "天津市 2 " + Y + " 1" },
                 bll.queryAllGroup().Select(c => c.Cityname + " " + c.Bz + " " + c.Nf + " " + c.XmNum).OrderBy(s => s.Substring(3)));
 

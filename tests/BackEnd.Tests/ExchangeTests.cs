@@ -149,7 +149,7 @@ namespace BackEnd.Tests
             dal.Insertxmmx(new XmmxModel { Xmbh = P1, Xmmc = "乙", Sqrq = Y + "-03-01" });
             dal.InsertProjectSummary(new ProjectSummaryModel { Xmbh = P1, Xmmc = "乙", Year = Y, Company = "甲", Sqrq = Y });
             dal.Inserttaskdivide(new TaskdivideModel { Projectid = P1, Task = "整理", Sqrq = Y });
-            dal.Insertspendinglist(new SpendinglistModel { Projectid = P1, Spendingitem = "劳务", Sqrq = Y });
+            dal.Insertspendinglist(new SpendinglistModel { Projectid = P1, Spendingitem = "劳务", Year = Y, Sqrq = Y });
             dal.Insertafterpj(new AfterpjModel { Id = "g1", AID = "110101", Aname = "补助一", Atime = Y + "-06-01", Sjje = 10 });
             Assert.True(dal.Insertxmmx(new ImportantFileModel { Year = "2027", Planachieve = "计划", Applypage = new byte[] { 5 } }));
 
@@ -157,8 +157,9 @@ namespace BackEnd.Tests
             Assert.Equal("乙改", dal.QueryXmbhById(P1, Y).Single().Xmmc);
             Assert.True(dal.LiteUpdateAfterpj(new AfterpjModel { Id = "g1", AID = "110101", Aname = "补助一", Atime = Y + "-06-01", Sjje = 99 }));
             Assert.Equal(99.0, dal.LiteQueryAfterpj(new AfterpjModel { AID = "110101", Aname = "补助一", Atime = Y }).Single().Sjje);
-            Assert.True(dal.LiteUpdateSpending(new SpendinglistModel { Projectid = P1, Spendingitem = "差旅" }));
-            Assert.Equal("差旅", dal.LiteQueryspendingByid(P1, Y).Single().Spendingitem);
+            dal.Insertspendinglist(new SpendinglistModel { Projectid = P1, Spendingitem = "差旅", Year = Y, Sqrq = Y });
+            Assert.True(dal.LiteUpdateSpending(new SpendinglistModel { Projectid = P1, Spendingitem = "差旅", Year = Y, Amount = 7 }));
+            Assert.Equal(new[] { "劳务 0", "差旅 7" }, dal.LiteQueryspendingByid(P1, Y).Select(r => r.Spendingitem + " " + r.Amount));
             Assert.True(dal.LiteUpdateTaskDivide(new TaskdivideModel { Projectid = P1, Task = "编目" }));
             Assert.Equal("编目", dal.LiteQuerytaskdivideByid(P1, Y).Single().Task);
             Assert.True(dal.LiteUpdateProjectSummary(new ProjectSummaryModel { Xmbh = P1, Xmmc = "乙", Year = Y, Company = "乙" }));
