@@ -783,10 +783,10 @@ namespace SqlServerDAL
     {
       sqlitehelper = new SQLiteHelper();
       bool pdValue = false;
-      // Matching is by projectid alone, so all taskdivide rows of the project across years receive
-      // these values. sqrq is not part of the SET list and keeps its stored value.
+      // The row is found by projectid, year and task. sqrq is not part of the SET list and keeps its
+      // stored value.
       string SQL =
-        "update taskdivide set aID=@aID,year=@year,task=@task,manager=@manager,amount=@amount,reason=@reason,ispart=@ispart,islead=@islead where projectid=@projectid";
+        "update taskdivide set aID=@aID,year=@year,task=@task,manager=@manager,amount=@amount,reason=@reason,ispart=@ispart,islead=@islead where projectid=@projectid and year=@year and task=@task";
 
       SQLiteParameter[] cmdparms = {
                                       new SQLiteParameter("@aID",taskdivide.AID),
@@ -815,11 +815,11 @@ namespace SqlServerDAL
     {
       sqlitehelper = new SQLiteHelper();
       bool pdValue = false;
-      // Rows are matched by xmbh only, so every summary row with that number in every year gets
-      // the same values. sqrq is neither matched nor changed, and the model's Sqrq is ignored.
+      // The row is found by xmbh, Year and Company. sqrq is neither matched nor changed, and the
+      // model's Sqrq is ignored.
       string SQL =
         " update ProjectSummary set CollectID=@CollectID,xmmc=@xmmc,[Year]=@Year,Province=@Province,Company=@Company,Money=@Money,IsMain=@IsMain,Comment=@Comment" +
-        "  where xmbh=@xmbh";
+        "  where xmbh=@xmbh and [Year]=@Year and Company=@Company";
 
       SQLiteParameter[] cmdparms = {  new SQLiteParameter("@CollectID",projectsummary.CollectID),
                                       new SQLiteParameter("@xmmc",projectsummary.Xmmc),

@@ -148,7 +148,9 @@ namespace BackEnd.Tests
             DataInOutDal dal = new DataInOutDal();
             dal.Insertxmmx(new XmmxModel { Xmbh = P1, Xmmc = "乙", Sqrq = Y + "-03-01" });
             dal.InsertProjectSummary(new ProjectSummaryModel { Xmbh = P1, Xmmc = "乙", Year = Y, Company = "甲", Sqrq = Y });
-            dal.Inserttaskdivide(new TaskdivideModel { Projectid = P1, Task = "整理", Sqrq = Y });
+            dal.InsertProjectSummary(new ProjectSummaryModel { Xmbh = P1, Xmmc = "乙", Year = Y, Company = "丙", Money = 1, Sqrq = Y });
+            dal.Inserttaskdivide(new TaskdivideModel { Projectid = P1, Year = Y, Task = "整理", Sqrq = Y });
+            dal.Inserttaskdivide(new TaskdivideModel { Projectid = P1, Year = Y, Task = "编目", Sqrq = Y });
             dal.Insertspendinglist(new SpendinglistModel { Projectid = P1, Spendingitem = "劳务", Year = Y, Sqrq = Y });
             dal.Insertafterpj(new AfterpjModel { Id = "g1", AID = "110101", Aname = "补助一", Atime = Y + "-06-01", Sjje = 10 });
             Assert.True(dal.Insertxmmx(new ImportantFileModel { Year = "2027", Planachieve = "计划", Applypage = new byte[] { 5 } }));
@@ -160,10 +162,10 @@ namespace BackEnd.Tests
             dal.Insertspendinglist(new SpendinglistModel { Projectid = P1, Spendingitem = "差旅", Year = Y, Sqrq = Y });
             Assert.True(dal.LiteUpdateSpending(new SpendinglistModel { Projectid = P1, Spendingitem = "差旅", Year = Y, Amount = 7 }));
             Assert.Equal(new[] { "劳务 0", "差旅 7" }, dal.LiteQueryspendingByid(P1, Y).Select(r => r.Spendingitem + " " + r.Amount));
-            Assert.True(dal.LiteUpdateTaskDivide(new TaskdivideModel { Projectid = P1, Task = "编目" }));
-            Assert.Equal("编目", dal.LiteQuerytaskdivideByid(P1, Y).Single().Task);
-            Assert.True(dal.LiteUpdateProjectSummary(new ProjectSummaryModel { Xmbh = P1, Xmmc = "乙", Year = Y, Company = "乙" }));
-            Assert.Equal("乙", dal.QueryProjectForAfter("乙", Y).Single().Company);
+            Assert.True(dal.LiteUpdateTaskDivide(new TaskdivideModel { Projectid = P1, Year = Y, Task = "编目", Manager = "张" }));
+            Assert.Equal(new[] { "整理 ", "编目 张" }, dal.LiteQuerytaskdivideByid(P1, Y).Select(t => t.Task + " " + t.Manager));
+            Assert.True(dal.LiteUpdateProjectSummary(new ProjectSummaryModel { Xmbh = P1, Xmmc = "乙", Year = Y, Company = "甲", Money = 3 }));
+            Assert.Equal(new[] { "甲 3", "丙 1" }, dal.QueryProjectForAfter("乙", Y).Select(r => r.Company + " " + r.Money));
             Assert.Equal("计划", dal.LiteQueryAllImportant("2027").Single().Planachieve);
 
             Assert.True(dal.DeleteLiteProjectSummary(new ProjectSummaryModel { Xmbh = P1, Sqrq = Y }));
