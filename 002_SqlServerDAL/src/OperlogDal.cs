@@ -28,7 +28,7 @@ namespace SqlServerDAL
             String sql = "insert into operlog(userID,logtime,ccode,projectid) values(@userID,@logtime,@ccode,@projectid)";
             SQLiteParameter[] pars ={
                                    new SQLiteParameter("@userID", loginfo.UserID),
-                                   new SQLiteParameter("@logtime", Convert.ToDateTime(DateTime.Now).ToString("yyyy-MM-dd HH:mm:ss")),
+                                   new SQLiteParameter("@logtime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")),
                                    new SQLiteParameter("@ccode", loginfo.Ccode),
                                    new SQLiteParameter("@projectid", loginfo.Projectid)                                  
                                };

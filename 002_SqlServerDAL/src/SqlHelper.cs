@@ -174,8 +174,8 @@ namespace SqlServerDAL
             }
             strUpdate = strUpdate + " WHERE aid=@aid and aname=@aname";
             cmd.CommandText = strUpdate;
-            cmd.Parameters.Add(new SQLiteParameter("@aid", (object)model.AID));
-            cmd.Parameters.Add(new SQLiteParameter("@aname", (object)model.Aname));
+            cmd.Parameters.Add(new SQLiteParameter("@aid", model.AID));
+            cmd.Parameters.Add(new SQLiteParameter("@aname", model.Aname));
 
             for (int i = 0; i < arrFields.Length; i++)
             {
