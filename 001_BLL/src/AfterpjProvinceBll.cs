@@ -21,7 +21,6 @@ namespace BLL
         {
             List<string> columns = new List<string>();
             List<string> values = new List<string>();
-            List<int> psbjlist = new List<int>();
             List<string> yearlist = new List<string>();
             string[] provencelist = provence.Split(',');
             if (provence.Length > 0)

@@ -293,7 +293,6 @@ namespace BLL
             {
                 if (cbxmmxbList.Count > 0)
                 {
-                    List<CbxmmxbModel> temp = new List<CbxmmxbModel>();
                     for (int i = 0; i < cbxmmxbList.Count; i++)
                     { 
                        cbxmmxdal.InsertCbxmmxb(cbxmmxbList[i]);

@@ -432,13 +432,11 @@ namespace BLL
 
         public List<XmmxModel> QueryXmmxByYearAndProvinceId(string year, string provinceid)
         {
-            List<XmmxModel> xmmxList = new List<XmmxModel>();
             return xmmxdal.QueryAllExport(year, provinceid);
         }
 
         public List<AfterpjModel> QueryAfterpjByYear(string year, string provinceid)
         {
-            List<AfterpjModel> afterpjlist = new List<AfterpjModel>();
             return afterpjdal.QueryForExpert(year, provinceid);
         }
 

@@ -40,7 +40,6 @@ namespace BLL
             List<string> str_year = new List<string>();
             List<string> str_pjname = new List<string>();
             List<string> str_strResult = new List<string>();
-            List<int> int_state = new List<int>();
             List<string> sqlParam = new List<string>();
             if (provence.Length > 0)
             {

@@ -207,19 +207,6 @@ namespace SqlServerDAL
                 ziduanduizhao.Add(year.Replace("'", "''"));
             }
 
-            //ziduan
-            string str1 = "'";
-            for (int i = 0; i < ziduan.Count; i++)
-            {
-                if (i == ziduan.Count - 1)
-                {
-                    str1 = str1 + ziduan[i] + "'";
-                }
-                else
-                {
-                    str1 = str1 + ziduan[i] + "','";
-                }
-            }
 
             TBToList<Model.V_AfterpjProvinceModel> toList2 = new TBToList<Model.V_AfterpjProvinceModel>();
             List<Model.V_AfterpjProvinceModel> provinceList;
@@ -317,7 +304,6 @@ namespace SqlServerDAL
         /// <param name="prjYear"></param>
         public void DeleteSameProject(Model.AfterpjModel model, string prjYear)
         {
-            DataTable dt = new DataTable();
             string sql = "delete from afterpj where id=@id and substr(afterpj.atime,0,5)=@year";
             SQLiteParameter[] parameter ={
                                       new SQLiteParameter("@id",model.Id),
@@ -328,7 +314,6 @@ namespace SqlServerDAL
 
         public bool ExecuteNonQuery(string UiSql)
         {
-            DataTable dt = new DataTable();
             string sql = UiSql;
             int result = sqlhelper.ExecuteNonQuery(sql, CommandType.Text);
             if (result <= 0)

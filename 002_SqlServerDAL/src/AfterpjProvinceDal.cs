@@ -72,19 +72,6 @@ namespace SqlServerDAL
                 ziduanduizhao.Add(str2);
             }
 
-            //ziduan
-            string str1 = "'";
-            for (int i = 0; i < ziduan.Count; i++)
-            {
-                if (i == ziduan.Count - 1)
-                {
-                    str1 = str1 + ziduan[i] + "'";
-                }
-                else
-                {
-                    str1 = str1 + ziduan[i] + "','";
-                }
-            }
             TBToList<Model.V_AfterpjProvinceModel> toList1 = new TBToList<Model.V_AfterpjProvinceModel>();
             List<Model.V_AfterpjProvinceModel> provinceList;
             DataTable dt = new DataTable();
@@ -326,19 +313,6 @@ namespace SqlServerDAL
             if (resultlist.Count > 0)
             {
                 ziduanduizhao.Add(str3);
-            }
-            //ziduan
-            string str1 = "'";
-            for (int i = 0; i < ziduan.Count; i++)
-            {
-                if (i == ziduan.Count - 1)
-                {
-                    str1 = str1 + ziduan[i] + "'";
-                }
-                else
-                {
-                    str1 = str1 + ziduan[i] + "','";
-                }
             }
             TBToList<Model.V_AfterpjProvinceModel> toList1 = new TBToList<Model.V_AfterpjProvinceModel>();
             List<Model.V_AfterpjProvinceModel> provinceList;

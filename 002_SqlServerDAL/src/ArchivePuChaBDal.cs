@@ -28,7 +28,6 @@ namespace SqlServerDAL
         public List<ArchivePuChaBModle> QueryPuChaList()
         {
             List<ArchivePuChaBModle> dtList = new List<ArchivePuChaBModle>();
-            DataTable dt = new DataTable();
             string strSql = @"SELECT Id,ArchivesName,ArchivesCode,FondsName,FondsNo,DosCatalogNo,DosNo,DosName,StartTime,TermTime,DocCount,PageCount,HasDocCat,HasDocEleCat,DosStatus,Digitization,Micromation,NeedTran,IsOpen,IsWar,ReMark,Field1,Field2,Field3,Field4,Field5,CityCode,ProvinceId,IsExport,RecordStatus,RecordDate FROM archivePuChaB";
             strSql = @"SELECT * FROM archivePuChaB";
             SQLiteConnection con = sqlhelper.GetConn();
@@ -71,7 +70,6 @@ namespace SqlServerDAL
         /// <returns></returns>
         public DataSet QueryPuChaList1()
         {
-            DataTable dt = new DataTable();
             DataSet ds = new DataSet();
             string strSql = @"SELECT Id,ArchivesName,ArchivesCode,FondsName,FondsNo,DosCatalogNo,DosNo,DosName,StartTime,TermTime,DocCount,PageCount,HasDocCat,HasDocEleCat,DosStatus,Digitization,Micromation,NeedTran,IsOpen,IsWar,ReMark,Field1,Field2,Field3,Field4,Field5,CityCode,ProvinceId,IsExport,RecordStatus,RecordDate FROM archivePuChaB";
             strSql = @"SELECT * FROM archivePuChaB limit 20;";

@@ -53,7 +53,6 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool AlterLoginMemory(string user)
         {
-            DataTable dt = new DataTable();
             string sql = "update archive SET memory=1 where acode=@acode2";
             SQLiteParameter[] sqlpara = null;
             sqlpara = new SQLiteParameter[] { new SQLiteParameter("@acode2", user) };
@@ -76,7 +75,6 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool UpdatePwd(ArchiveModel userinfo,string newpwd)
         {
-            DataTable dt = new DataTable();
             string strSql = "update archive SET aword=@aword where acode=@acode";
             SQLiteParameter[] parameters ={    new SQLiteParameter("@acode", userinfo.Acode),
                                                new SQLiteParameter("@aword", newpwd)};
@@ -132,7 +130,6 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool ResetPassword(string code)
         {
-            DataTable dt = new DataTable();
             //根据code重置档案密码为code
             string strSql = "update archive SET aword=@aword where acode=@acode";
             SQLiteParameter[] parameters ={    new SQLiteParameter("@acode", code),
@@ -156,7 +153,6 @@ namespace SqlServerDAL
         public bool UpdateArchiNameByArchiCode(ArchiveModel archivemodel)
         {
             bool flag = true;
-            DataTable dt = new DataTable();
             string strSql = "update archive set aname=@aname where acode=@acode";
             SQLiteParameter[] parameters ={   new SQLiteParameter("@acode", archivemodel.Acode),
                                                new SQLiteParameter("@aname", archivemodel.Aname)};

@@ -105,7 +105,6 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool AlterLoginMemory(string struser)
         {
-            DataTable dt = new DataTable();
             string strSql = "update jujib SET memory=1 where acode=@acode";
             SQLiteParameter[] parameter = {new SQLiteParameter("@acode", struser)
             };
@@ -144,7 +143,6 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool ResetPassword(string code)
         {
-            DataTable dt = new DataTable();
             string strSql = "update jujib SET aword=@aword where acode=@acode";
             SQLiteParameter[] parameter = {new SQLiteParameter("@acode", code+"X"),
                                            new SQLiteParameter("@aword", code)
@@ -185,7 +183,6 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool UpdatePwd(jujibModel userinfo,string newpwd)
         {
-            DataTable dt = new DataTable();
             string strSql = "update jujib SET aword=@aword where acode=@acode";
             SQLiteParameter[] parameter = {new SQLiteParameter("@acode", userinfo.Acode),
                                            new SQLiteParameter("@aword", newpwd)

@@ -47,7 +47,6 @@ namespace SqlServerDAL
         /// <returns></returns>
         public DataTable QueryLogBytime(string strattime,string endtime)
         {
-            DataTable dt = new DataTable();
             string strSql = "select userID,logtime,[content],projectid from V_loginfo where logtime BETWEEN @strattime AND @endtime ORDER  BY logtime DESC";
             SQLiteParameter[] parameter = {
                                    new SQLiteParameter("@strattime", strattime+" 00:00:00"), 
@@ -63,7 +62,6 @@ namespace SqlServerDAL
         /// <returns></returns>
         public DataTable QueryLogBytimeType(string strattime, string endtime,string logType)
         {
-            DataTable dt = new DataTable();
             string strSql = "select userID,logtime,[content],projectid from V_loginfo where [content] =@logcontent AND logtime BETWEEN @strattime AND @endtime ORDER  BY logtime DESC";
             SQLiteParameter[] parameter = {
                                    new SQLiteParameter("@strattime", strattime+" 00:00:00"), 
@@ -78,7 +76,6 @@ namespace SqlServerDAL
         /// <returns></returns>
         public DataTable QueryAllConent()
         {
-            DataTable dt = new DataTable();
             string strSql = "select content from cevent";
             return sqlhelper.ExecuteQuery(strSql, CommandType.Text);
         }

@@ -97,19 +97,6 @@ namespace SqlServerDAL
             {
                 listDetail1.Add(proyype);
             }
-            string ziduanone = "'";
-            for (int i = 0; i < ziduan.Count; i++)
-            {
-                if (i == ziduan.Count - 1)
-                {
-                    ziduanone = ziduanone + ziduan[i] + "'";
-
-                }
-                else
-                {
-                    ziduanone = ziduanone + ziduan[i] + "','";
-                }
-            }
 
             TBToList<V_ProjectCollectModel> tolist = new TBToList<V_ProjectCollectModel>();
             List<V_ProjectCollectModel> collect1 = null;
@@ -189,19 +176,6 @@ namespace SqlServerDAL
             if (protype.Count > 0)
             {
                 listDetail1.Add(proyype);
-            }
-            string ziduanone = "'";
-            for (int i = 0; i < ziduan.Count; i++)
-            {
-                if (i == ziduan.Count - 1)
-                {
-                    ziduanone = ziduanone + ziduan[i] + "'";
-
-                }
-                else
-                {
-                    ziduanone = ziduanone + ziduan[i] + "','";
-                }
             }
 
             TBToList<V_ProjectCollectModel> tolist = new TBToList<V_ProjectCollectModel>();
@@ -731,7 +705,6 @@ where [year] > '2000' and " + zdone + " in (" + shengone + ")and " + zdtwo + " i
             TBToList<V_ProjectCollectModel> projectcollecttolist = new TBToList<V_ProjectCollectModel>();
             List<V_ProjectCollectModel> responecode;
             DataTable projectcollectdb = new DataTable();
-            DataTable projectcollectdb1 = new DataTable();
             string sql = "SELECT\tt1.aID AS jucode,ju.aname AS juname,ar.aname AS arname,substr(t1.sqrq, 0, 5) AS year, cast(t1.pjcode as int), " +
                          " t1.proType1,t1.proType2,t1.proType3,t1.proType4,t1.projectnum,cast(t1.totalmoney as double) as totalmoney,cast(t1.promoney1 as double) as promoney1,cast(t1.promoney2 as double) as promoney2,cast(t1.promoney3 as double) as promoney3,cast(t1.promoney4 as double) as promoney4  FROM  (select aID,sqrq,pjcode,\tsum(x.yearje) AS totalmoney, " +
                          " sum(CASE x.pjcode WHEN '2' THEN '1' ELSE '0' END) AS proType1,sum(CASE x.pjcode WHEN '2' THEN x.yearje ELSE '0' END) AS promoney1, " +
@@ -987,19 +960,6 @@ where [year] > '2000' and " + zdone + " in (" + shengone + ")and " + zdtwo + " i
             {
                 listDetail1.Add(success);
             }
-            string ziduanone = "'";
-            for (int i = 0; i < ziduan.Count; i++)
-            {
-                if (i == ziduan.Count - 1)
-                {
-                    ziduanone = ziduanone + ziduan[i] + "'";
-
-                }
-                else
-                {
-                    ziduanone = ziduanone + ziduan[i] + "','";
-                }
-            }
 
             TBToList<V_ProjectCollectModel> tolist = new TBToList<V_ProjectCollectModel>();
             List<V_ProjectCollectModel> collect;
@@ -1121,19 +1081,6 @@ where [year] > '2000' and " + zdone + " in (" + shengone + ")and " + zdtwo + " i
             if (year.Length > 0)
             {
                 listDetail1.Add(EscapeSql(year));
-            }
-            string ziduanone = "'";
-            for (int i = 0; i < ziduan.Count; i++)
-            {
-                if (i == ziduan.Count - 1)
-                {
-                    ziduanone = ziduanone + ziduan[i] + "'";
-
-                }
-                else
-                {
-                    ziduanone = ziduanone + ziduan[i] + "','";
-                }
             }
 
             TBToList<V_ProjectCityModel> tolist = new TBToList<V_ProjectCityModel>();
