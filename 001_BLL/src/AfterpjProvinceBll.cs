@@ -53,18 +53,18 @@ namespace BLL
         /// <returns></returns>
         public List<V_AfterpjProvinceModel> queryBtnQuery(string provence,string year)
         {
-            V_AfterpjProvinceModel m = new V_AfterpjProvinceModel();
-            m.Juname = provence;
-            List<string> l = new List<string>();
-            string[] s = year.Split(',');
+            V_AfterpjProvinceModel afterinfo = new V_AfterpjProvinceModel();
+            afterinfo.Juname = provence;
+            List<string> yearlist = new List<string>();
+            string[] years = year.Split(',');
             if (year.Length > 0)
             {
-                foreach(string b in s)
+                foreach(string ye in years)
                 {
-                    l.Add(b);
+                    yearlist.Add(ye);
                 }
             }
-            return afterPvovinceDal.AfterDetailGroupQuery(m, l);
+            return afterPvovinceDal.AfterDetailGroupQuery(afterinfo, yearlist);
         }
 
 

@@ -341,8 +341,8 @@ namespace BLL
 
         public string  QueryXmbhByXmmc(string xmmc)
         {
-               string xx= cbxmmxdal.QueryXmbhByXmmc(xmmc);
-               if (xx == "0")
+               string xmbh= cbxmmxdal.QueryXmbhByXmmc(xmmc);
+               if (xmbh == "0")
                {
                    return "0";
                }

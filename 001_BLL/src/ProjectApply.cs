@@ -22,10 +22,10 @@ namespace BLL
         {
             try
             {
-                List<XmmxModel> xmbh = new List<XmmxModel>();
+                List<XmmxModel> xmmxList = new List<XmmxModel>();
                 string xmbh_id = WordEntity.Xmbh;
-                xmbh = xmmxdal.QueryByXmbh(xmbh_id);
-                if (xmbh.Count > 0)
+                xmmxList = xmmxdal.QueryByXmbh(xmbh_id);
+                if (xmmxList.Count > 0)
                 {
                     //存在修改之前的记录
                     xmmxdal.UpdateByID(WordEntity);//此处修改项目明细表
@@ -186,14 +186,14 @@ namespace BLL
 
                     }
 
-                    List<string> testIndex = new List<string>();
+                    List<string> insertedCompanies = new List<string>();
                     for (int j = 0; j < projectsummaryList.Count; j++)
                     {
                         projectsummaryList[j].Sqrq = prjYear;
-                        if (!testIndex.Contains(projectsummaryList[j].Company)&&(projectsummaryList[j].Sqrq==projectsummaryList[j].Year))
+                        if (!insertedCompanies.Contains(projectsummaryList[j].Company)&&(projectsummaryList[j].Sqrq==projectsummaryList[j].Year))
                         {
                             projectsummarydal.Insert(projectsummaryList[j]);
-                            testIndex.Add(projectsummaryList[j].Company);
+                            insertedCompanies.Add(projectsummaryList[j].Company);
                         }
                     }
                 }

@@ -239,16 +239,16 @@ namespace BLL
         }
         public List<CbxmmxbModel> groupQueryCbxmDetail(string acodes, int bz)
         {
-            List<String> ints = new List<string>();
+            List<String> code = new List<string>();
             if (acodes.Trim().Length > 0)
             {
                 string[] dcodelist = acodes.Split(',');
                 foreach (string d in dcodelist)
                 {
-                    ints.Add(d.Trim());
+                    code.Add(d.Trim());
                 }
             }
-            return cbxmmxdal.GropQueryCbxmmx(ints, bz);
+            return cbxmmxdal.GropQueryCbxmmx(code, bz);
         }
     }
 }

@@ -58,13 +58,13 @@ namespace BLL
 
             string bodyBegin = "<body>";
 
-            string debug = doct + htmlBegin + Head + metaGb2312 + HeadEnd + bodyBegin;
+            string begin = doct + htmlBegin + Head + metaGb2312 + HeadEnd + bodyBegin;
 
             string bodyEnd = "</body>";
             string htmlEnd = "</html>";
             string end = bodyEnd + htmlEnd;
 
-             str = debug + BodyContent + end;
+             str = begin + BodyContent + end;
 
 
 

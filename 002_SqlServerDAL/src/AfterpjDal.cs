@@ -185,22 +185,22 @@ namespace SqlServerDAL
         /// <returns></returns>
         public List<Model.V_AfterpjProvinceModel> ExportGroupQuery(List<string> ziduan, List<string> city, string year)
         {
-            string str = "'";
+            string strCity = "'";
             for (int i = 0; i < city.Count; i++)
             {
                 if (i == city.Count - 1)
                 {
-                    str = str + city[i].Replace("'", "''") + "'";
+                    strCity = strCity + city[i].Replace("'", "''") + "'";
                 }
                 else
                 {
-                    str = str + city[i].Replace("'", "''") + "','";
+                    strCity = strCity + city[i].Replace("'", "''") + "','";
                 }
             }
             List<string> ziduanduizhao = new List<string>();
             if (city.Count > 0)
             {
-                ziduanduizhao.Add(str);
+                ziduanduizhao.Add(strCity);
             }
             if (year.Length > 0)
             {
@@ -216,38 +216,38 @@ namespace SqlServerDAL
             if (ziduan.Count == 1)
             {
                 string ziduan1 = ziduan[0];
-                string aa = ziduanduizhao[0];
+                string duizhao1 = ziduanduizhao[0];
                 if (ziduan1 == "year")
                 {
                     ziduan1 = "substr(atime,1,4)";
                     sql = "select aname,atime,aID,archivename from V_AfterpjProvince "
-                       + " where " + ziduan1 + "=('" + aa + "') ";
+                       + " where " + ziduan1 + "=('" + duizhao1 + "') ";
                 }
                 else
                 {
                     sql = "select aname,atime,aID,archivename from V_AfterpjProvince "
-                      + " where " + ziduan1 + " in(" + aa + ") ";
+                      + " where " + ziduan1 + " in(" + duizhao1 + ") ";
                 }
             }
             else if (ziduan.Count == 2)
             {
                 string ziduan1 = ziduan[0];
                 string ziduan2 = ziduan[1];
-                string aa = ziduanduizhao[0];
-                string bb = ziduanduizhao[1];
+                string duizhao1 = ziduanduizhao[0];
+                string duizhao2 = ziduanduizhao[1];
                 if (ziduan1 == "year")
                 {
                     ziduan1 = "substr(atime,1,4)";
                     sql = "select aname,atime,aID,archivename from V_AfterpjProvince "
-                   + " where " + ziduan1 + " =('" + bb + "')"
-                   + "and " + ziduan2 + " in(" + aa + ")";
+                   + " where " + ziduan1 + " =('" + duizhao2 + "')"
+                   + "and " + ziduan2 + " in(" + duizhao1 + ")";
                 }
                 else
                 {
                     ziduan2 = "substr(atime,1,4)";
                     sql = "select aname,atime,aID,archivename from V_AfterpjProvince "
-                   + " where " + ziduan1 + " in(" + aa + ")"
-                   + "and " + ziduan2 + " =('" + bb + "')";
+                   + " where " + ziduan1 + " in(" + duizhao1 + ")"
+                   + "and " + ziduan2 + " =('" + duizhao2 + "')";
                 }
 
             }

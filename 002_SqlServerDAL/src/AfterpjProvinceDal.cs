@@ -36,40 +36,40 @@ namespace SqlServerDAL
         /// <returns></returns>
         public List<Model.V_AfterpjProvinceModel> AfterProGroupQuery(List<string> ziduan, List<string> shenglist, List<string> year)
         {
-            string str = "'";
+            string strSheng = "'";
             for (int i = 0; i < shenglist.Count; i++)
             {
                 if (i == shenglist.Count - 1)
                 {
-                    str = str + shenglist[i].Replace("'", "''") + "'";
+                    strSheng = strSheng + shenglist[i].Replace("'", "''") + "'";
                 }
                 else
                 {
-                    str = str + shenglist[i].Replace("'", "''") + "','";
+                    strSheng = strSheng + shenglist[i].Replace("'", "''") + "','";
                 }
             }
 
-            string str2 = "'";
+            string strYear = "'";
             for (int i = 0; i < year.Count; i++)
             {
                 if (i == year.Count - 1)
                 {
-                    str2 = str2 + year[i].Replace("'", "''") + "'";
+                    strYear = strYear + year[i].Replace("'", "''") + "'";
                 }
                 else
                 {
-                    str2 = str2 + year[i].Replace("'", "''") + "','";
+                    strYear = strYear + year[i].Replace("'", "''") + "','";
                 }
             }
 
             List<string> ziduanduizhao = new List<string>();
             if (shenglist.Count > 0)
             {
-                ziduanduizhao.Add(str);
+                ziduanduizhao.Add(strSheng);
             }
             if (year.Count > 0)
             {
-                ziduanduizhao.Add(str2);
+                ziduanduizhao.Add(strYear);
             }
 
             TBToList<Model.V_AfterpjProvinceModel> toList1 = new TBToList<Model.V_AfterpjProvinceModel>();
@@ -80,7 +80,7 @@ namespace SqlServerDAL
             if (ziduan.Count == 1)
             {
                 string ziduan1 = ziduan[0];
-                string aa = ziduanduizhao[0];
+                string duizhao1 = ziduanduizhao[0];
                 sql = " SELECT " +
                     "	t3.jucode as jucode, " +
                     "	t3.juname as juname,  " +
@@ -125,15 +125,15 @@ namespace SqlServerDAL
                     "	LEFT JOIN archive ar ON t1.aID = ar.acode " +
                     "	) t2 " +
                     "LEFT JOIN jujib ju ON t2.citycode = ju.Id " +
-                    ") t3  WHERE " + ziduan1 + " in(" + aa + ")  " +
+                    ") t3  WHERE " + ziduan1 + " in(" + duizhao1 + ")  " +
                     "GROUP BY  t3.jucode,t3.juname,t3.year,t3.remark ORDER BY jucode DESC";
             }
             else if (ziduan.Count == 2)
             {
                 string ziduan1 = ziduan[0];
                 string ziduan2 = ziduan[1];
-                string aa = ziduanduizhao[0];
-                string bb = ziduanduizhao[1];
+                string duizhao1 = ziduanduizhao[0];
+                string duizhao2 = ziduanduizhao[1];
                 sql = " SELECT " +
                     "	t3.jucode as jucode, " +
                     "	t3.juname as juname,  " +
@@ -178,7 +178,7 @@ namespace SqlServerDAL
                     "	LEFT JOIN archive ar ON t1.aID = ar.acode " +
                     "	) t2 " +
                     "LEFT JOIN jujib ju ON t2.citycode = ju.Id " +
-                    ") t3 WHERE " + ziduan1 + " in (" + aa + ") and " + ziduan2 + " in (" + bb + ") " +
+                    ") t3 WHERE " + ziduan1 + " in (" + duizhao1 + ") and " + ziduan2 + " in (" + duizhao2 + ") " +
                     "GROUP BY t3.jucode,t3.juname,t3.year,t3.remark ORDER BY jucode DESC";
             }
             SqlHelper sqlhelper = new SqlHelper();
@@ -222,13 +222,13 @@ namespace SqlServerDAL
             if (year.Count > 0)
             {
                 sql = sql + " And year in ('";
-                string str = "";
+                string strYear = "";
                 for (int i = 0; i < year.Count; i++)
                 {
-                    str = str + year[i].Replace("'", "''") + "','";
+                    strYear = strYear + year[i].Replace("'", "''") + "','";
                 }
-                str = str.Substring(0, str.Length - 2);
-                sql = sql + str + ") ORDER BY aID DESC";
+                strYear = strYear.Substring(0, strYear.Length - 2);
+                sql = sql + strYear + ") ORDER BY aID DESC";
             }
             parameter = new SQLiteParameter[]{
                                 new SQLiteParameter("@juname",afterinfo.Juname),
@@ -264,55 +264,55 @@ namespace SqlServerDAL
         /// <returns></returns>
         public List<Model.V_AfterpjProvinceModel> frmAfterDetailGroupQuery(List<string> ziduan, List<string> shenglist, List<string> year, List<int> resultlist)
         {
-            string str = "'";
+            string strSheng = "'";
             for (int i = 0; i < shenglist.Count; i++)
             {
                 if (i == shenglist.Count - 1)
                 {
-                    str = str + shenglist[i].Replace("'", "''") + "'";
+                    strSheng = strSheng + shenglist[i].Replace("'", "''") + "'";
                 }
                 else
                 {
-                    str = str + shenglist[i].Replace("'", "''") + "','";
+                    strSheng = strSheng + shenglist[i].Replace("'", "''") + "','";
                 }
             }
         
-            string str2 = "'";
+            string strYear = "'";
             for (int i = 0; i < year.Count; i++)
             {
                 if (i == year.Count - 1)
                 {
-                    str2 = str2 + year[i].Replace("'", "''") + "'";
+                    strYear = strYear + year[i].Replace("'", "''") + "'";
                 }
                 else
                 {
-                    str2 = str2 + year[i].Replace("'", "''") + "','";
+                    strYear = strYear + year[i].Replace("'", "''") + "','";
                 }
             }
-            string str3 = "";
+            string strResult = "";
             for (int i = 0; i < resultlist.Count; i++)
             {
                 if (i == resultlist.Count - 1)
                 {
-                    str3 = str3 + resultlist[i];
+                    strResult = strResult + resultlist[i];
                 }
                 else
                 {
-                    str3 = str3 + resultlist[i] + ",";
+                    strResult = strResult + resultlist[i] + ",";
                 }
             }
             List<string> ziduanduizhao = new List<string>();
             if (shenglist.Count > 0)
             {
-                ziduanduizhao.Add(str);
+                ziduanduizhao.Add(strSheng);
             }
             if (year.Count > 0)
             {
-                ziduanduizhao.Add(str2);
+                ziduanduizhao.Add(strYear);
             }
             if (resultlist.Count > 0)
             {
-                ziduanduizhao.Add(str3);
+                ziduanduizhao.Add(strResult);
             }
             TBToList<Model.V_AfterpjProvinceModel> toList1 = new TBToList<Model.V_AfterpjProvinceModel>();
             List<Model.V_AfterpjProvinceModel> provinceList;
@@ -321,16 +321,16 @@ namespace SqlServerDAL
             if (ziduan.Count == 1)
             {
                 string ziduan1 = ziduan[0];
-                string aa = ziduanduizhao[0];
+                string duizhao1 = ziduanduizhao[0];
                 if (ziduan1 == "psbj")
                 {
                     sql = "select cityname,archivename,aname, substr(atime,0,5) as year,psbj,sjje "
-                        + "from V_AfterpjProvince WHERE " + ziduan1 + " in(" + aa + ") GROUP BY cityname,aname,archivename,substr(atime,0,5),psbj,sjje";
+                        + "from V_AfterpjProvince WHERE " + ziduan1 + " in(" + duizhao1 + ") GROUP BY cityname,aname,archivename,substr(atime,0,5),psbj,sjje";
                 }
                 else
                 {
                     sql = "select cityname,archivename,aname,substr(atime,0,5) as year,psbj,sjje "
-                        + "from V_AfterpjProvince WHERE " + ziduan1 + " in (" + aa + ") and psbj in (0,1) GROUP BY cityname,psbj,aname,archivename,substr(atime,0,5),sjje";
+                        + "from V_AfterpjProvince WHERE " + ziduan1 + " in (" + duizhao1 + ") and psbj in (0,1) GROUP BY cityname,psbj,aname,archivename,substr(atime,0,5),sjje";
                 }
 
             }
@@ -338,17 +338,17 @@ namespace SqlServerDAL
             {
                 string ziduan1 = ziduan[0];
                 string ziduan2 = ziduan[1];
-                string aa = ziduanduizhao[0];
-                string bb = ziduanduizhao[1];
+                string duizhao1 = ziduanduizhao[0];
+                string duizhao2 = ziduanduizhao[1];
                 if (ziduan1 == "psbj" || ziduan2 == "psbj")
                 {
                     sql = "select cityname,archivename,aname,substr(atime,0,5) as year,psbj,sjje "
-                         + "from V_AfterpjProvince WHERE " + ziduan1 + " in(" + aa + ")and " + ziduan2 + " in(" + bb + ") GROUP BY cityname,aname,archivename, substr(atime,0,5),psbj,sjje";
+                         + "from V_AfterpjProvince WHERE " + ziduan1 + " in(" + duizhao1 + ")and " + ziduan2 + " in(" + duizhao2 + ") GROUP BY cityname,aname,archivename, substr(atime,0,5),psbj,sjje";
                 }
                 else
                 {
                     sql = "select cityname,archivename,aname,substr(atime,0,5) as year,psbj,sjje "
-                          + "from V_AfterpjProvince WHERE " + ziduan1 + " in(" + aa + ")and " + ziduan2 + " in(" + bb + ") and psbj in (0,1) GROUP BY cityname,aname,archivename,substr(atime,0,5),psbj,sjje";
+                          + "from V_AfterpjProvince WHERE " + ziduan1 + " in(" + duizhao1 + ")and " + ziduan2 + " in(" + duizhao2 + ") and psbj in (0,1) GROUP BY cityname,aname,archivename,substr(atime,0,5),psbj,sjje";
                 }
             }
             else if (ziduan.Count == 3)
@@ -356,17 +356,17 @@ namespace SqlServerDAL
                 string ziduan1 = ziduan[0];
                 string ziduan2 = ziduan[1];
                 string ziduan3 = ziduan[2];
-                string aa = ziduanduizhao[0];
-                string bb = ziduanduizhao[1];
-                string cc = ziduanduizhao[2];
+                string duizhao1 = ziduanduizhao[0];
+                string duizhao2 = ziduanduizhao[1];
+                string duizhao3 = ziduanduizhao[2];
                 if (ziduan1 == "psbj" || ziduan2 == "psbj" || ziduan3 == "psbj")
                 {
                     sql = "select cityname,archivename,aname,substr(atime,0,5) as year,psbj,sjje  "
-                            + "from V_AfterpjProvince where " + ziduan1 + " in(" + aa + ") and " + ziduan2 + " in(" + bb + ")and " + ziduan3 + " in(" + cc + ") GROUP BY cityname,aname,archivename,substr(atime,0,5),psbj,sjje";
+                            + "from V_AfterpjProvince where " + ziduan1 + " in(" + duizhao1 + ") and " + ziduan2 + " in(" + duizhao2 + ")and " + ziduan3 + " in(" + duizhao3 + ") GROUP BY cityname,aname,archivename,substr(atime,0,5),psbj,sjje";
                 }
                 else
                 {
-                    sql = "select cityname,archivename,aname,substr(atime,0,5) as year,psbj,sjje from V_AfterpjProvince where " + ziduan1 + " in(" + aa + ")and " + ziduan2 + " in(" + bb + ")and " + ziduan3 + " in(" + cc + ")  and psbj in (0,1) GROUP BY cityname,aname,archivename,substr(atime,0,5),psbj,sjje";
+                    sql = "select cityname,archivename,aname,substr(atime,0,5) as year,psbj,sjje from V_AfterpjProvince where " + ziduan1 + " in(" + duizhao1 + ")and " + ziduan2 + " in(" + duizhao2 + ")and " + ziduan3 + " in(" + duizhao3 + ")  and psbj in (0,1) GROUP BY cityname,aname,archivename,substr(atime,0,5),psbj,sjje";
                 }
             }
             SqlHelper sqlhelper = new SqlHelper();

@@ -200,12 +200,12 @@ namespace SqlServerDAL
         /// <returns></returns>
         public List<jujibModel> IsLoginedUser()
         {
-            TBToList<jujibModel> tototo = new TBToList<jujibModel>();
+            TBToList<jujibModel> toList = new TBToList<jujibModel>();
             DataTable result = new DataTable();
             string strSql = "select * from jujib where memory = 1";
             result = sqlhelper.ExecuteQuery(strSql, CommandType.Text);
-            List<jujibModel> admineer = tototo.ConvertToModel(result);
-            return admineer;
+            List<jujibModel> userlist = toList.ConvertToModel(result);
+            return userlist;
         }
 
         /// <summary>

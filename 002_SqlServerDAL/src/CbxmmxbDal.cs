@@ -587,47 +587,47 @@ namespace SqlServerDAL
         //查询项目  未填报bz=0  已经填报bz=1
         public List<Model.CbxmmxbModel> QueryXMByItem(List<string> ziduan, List<string> city, List<string> year, List<int> bz,string provinceid)
         {
-            string c = "";
+            string strCity = "";
             List<SQLiteParameter> parameters = new List<SQLiteParameter>();
             for (int i = 0; i < city.Count; i++)
             {
                 parameters.Add(new SQLiteParameter("@city" + i, city[i]));
                 if (i == city.Count - 1)
                 {
-                    c = c + "@city" + i;
+                    strCity = strCity + "@city" + i;
                 }
                 else
                 {
-                    c = c + "@city" + i + ",";
+                    strCity = strCity + "@city" + i + ",";
                 }
             }
-            string bz1 = "";
+            string strBz = "";
             for (int i = 0; i < bz.Count; i++)
             {
                 if (i == bz.Count - 1)
                 {
-                    bz1 = bz1 + bz[i];
+                    strBz = strBz + bz[i];
                 }
                 else
                 {
-                    bz1 = bz1 + bz[i] + ",";
+                    strBz = strBz + bz[i] + ",";
                 }
             }
-            string cols = "";
+            string strYear = "";
             for (int i = 0; i < year.Count; i++)
             {
                 parameters.Add(new SQLiteParameter("@year" + i, year[i]));
                 if (i == year.Count - 1)
                 {
-                    cols = cols + "@year" + i;
+                    strYear = strYear + "@year" + i;
                 }
                 else
                 {
-                    cols = cols + "@year" + i + ",";
+                    strYear = strYear + "@year" + i + ",";
                 }
             }
             //年度与省份
-            string filter = cols != "" ? " and c.zynf in (" + cols + ")" : "";
+            string filter = strYear != "" ? " and c.zynf in (" + strYear + ")" : "";
             if (!string.IsNullOrEmpty(provinceid))
             {
                 parameters.Add(new SQLiteParameter("@provinceid", provinceid));
@@ -638,22 +638,22 @@ namespace SqlServerDAL
             List<Model.CbxmmxbModel> cbxmmbodel;
             DataTable dt = new DataTable();
             string sql = "";
-            if (bz1 != "")
+            if (strBz != "")
             {
-                if (c != "")
+                if (strCity != "")
                 {
-                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7) and c.bz in (" + bz1 + ")  and  a.citycode in (" + c + ")" + filter + "  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";   
+                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7) and c.bz in (" + strBz + ")  and  a.citycode in (" + strCity + ")" + filter + "  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";   
                 }
                 else
                 {
-                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7)  and c.bz in (" + bz1 + ")" + filter + "  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";       
+                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7)  and c.bz in (" + strBz + ")" + filter + "  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";       
                 }
             }
             else
             {
-                if (c != "")
+                if (strCity != "")
                 {
-                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7)  and  a.citycode in (" + c + ")" + filter + "  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";    
+                    sql = "SELECT j.aname AS cityname,a.aname AS arname,sum(CASE c.bz WHEN '0' THEN '1' ELSE '0' END)  AS xmNum0,sum(CASE c.bz WHEN '1' THEN '1' ELSE '0' END)  AS xmNum1,sum(CASE c.bz WHEN '2' THEN '1' ELSE '0' END)  AS xmNum2,count(1) AS projectnum,j.id AS aid FROM archive a,jujib j,cbxmmxb c  WHERE c.isdelete = 0 AND a.citycode = j.id AND a.acode = substr(c.xmbh, 0, 7)  and  a.citycode in (" + strCity + ")" + filter + "  GROUP BY cityname,arname,aid ORDER BY aid DESC,a.acode DESC";    
                 }
                 else
                 {
@@ -738,58 +738,58 @@ namespace SqlServerDAL
         public List<Model.CbxmmxbModel> QueryXMDetialItem(List<string> ziduan, List<string> city, List<string> year, List<int> bz)//查询项目  未填报bz=0  已经填报bz=1
         {
             List<SQLiteParameter> parameters = new List<SQLiteParameter>();
-            string c = "";
+            string strCity = "";
             for (int i = 0; i < city.Count; i++)
             {
                 parameters.Add(new SQLiteParameter("@city" + i, city[i]));
                 if (i == city.Count - 1)
                 {
-                    c = c + "@city" + i;
+                    strCity = strCity + "@city" + i;
                 }
                 else
                 {
-                    c = c + "@city" + i + ",";
+                    strCity = strCity + "@city" + i + ",";
                 }
             }
-            string cols = "";
+            string strYear = "";
             for (int i = 0; i < year.Count; i++)
             {
                 parameters.Add(new SQLiteParameter("@year" + i, year[i]));
                 if (i == year.Count - 1)
                 {
-                    cols = cols + "@year" + i;
+                    strYear = strYear + "@year" + i;
                 }
                 else
                 {
-                    cols = cols + "@year" + i + ",";
+                    strYear = strYear + "@year" + i + ",";
                 }
             }
-            string bz1 = "";
+            string strBz = "";
             for (int i = 0; i < bz.Count; i++)
             {
                 if (i == bz.Count - 1)
                 {
-                    bz1 = bz1 + bz[i];
+                    strBz = strBz + bz[i];
                 }
                 else
                 {
-                    bz1 = bz1 + bz[i] + ",";
+                    strBz = strBz + bz[i] + ",";
                 }
             }
 
 
-            List<string> strings = new List<string>();
+            List<string> ziduanduizhao = new List<string>();
             if (city.Count > 0)
             {
-                strings.Add(c);
+                ziduanduizhao.Add(strCity);
             }
             if (year.Count > 0)
             {
-                strings.Add(cols);
+                ziduanduizhao.Add(strYear);
             }
             if (bz.Count > 0)
             {
-                strings.Add(bz1);
+                ziduanduizhao.Add(strBz);
             }
 
             TBToList<Model.CbxmmxbModel> tblist = new TBToList<Model.CbxmmxbModel>();
@@ -801,7 +801,7 @@ namespace SqlServerDAL
             if (ziduan.Count == 1)
             {
                 string col = QuoteColumn(ziduan[0]);
-                string items = strings[0];
+                string items = ziduanduizhao[0];
 
                 sql = "	SELECT * FROM cbxmmxb c, archive a, city ci WHERE substr (c.xmbh, 0, 7) = a.acode AND a.citycode = ci.citycode AND " + col + " in(" + items + ")  and isdelete = 0 ";
             }
@@ -813,8 +813,8 @@ namespace SqlServerDAL
             {
                 string col1 = QuoteColumn(ziduan[0]);
                 string col2 = QuoteColumn(ziduan[1]);
-                string items1 = strings[0];
-                string items2 = strings[1];
+                string items1 = ziduanduizhao[0];
+                string items2 = ziduanduizhao[1];
                 sql = "	SELECT * FROM cbxmmxb c, archive a, city ci WHERE substr(c.xmbh, 0, 7) = a.acode AND a.citycode = ci.citycode AND " + col1 + " in(" + items1 + ")and " + col2 + " in(" + items2 + ")  and isdelete = 0";
             }
             else if (ziduan.Count == 3)
@@ -822,9 +822,9 @@ namespace SqlServerDAL
                 string col1 = QuoteColumn(ziduan[0]);
                 string col2 = QuoteColumn(ziduan[1]);
                 string col3 = QuoteColumn(ziduan[2]);
-                string items1 = strings[0];
-                string items2 = strings[1];
-                string items3 = strings[2];
+                string items1 = ziduanduizhao[0];
+                string items2 = ziduanduizhao[1];
+                string items3 = ziduanduizhao[2];
                 sql = "SELECT * FROM cbxmmxb c, archive a, city ci WHERE substr (c.xmbh, 0, 7) = a.acode AND a.citycode = ci.citycode AND " + col1 + " in(" + items1 + ")and " + col2 + " in(" + items2 + ")and " + col3 + " in(" + items3 + ")  and isdelete = 0";
             }
             SqlHelper sqlhelper = new SqlHelper();
@@ -1186,13 +1186,13 @@ AND substr(cb.xmbh, 1, 6) = @acode
             {
                 sql0 = " and a.citycode in (";
 
-                string s = "";
+                string strCitycode = "";
                 foreach (string code in citycodeList)
                 {
-                    s = s + "@citycode" + parameters.Count + ",";
+                    strCitycode = strCitycode + "@citycode" + parameters.Count + ",";
                     parameters.Add(new SQLiteParameter("@citycode" + parameters.Count, code));
                 }
-                sql0 = sql0 + s.Substring(0, s.Length - 1) + ")";
+                sql0 = sql0 + strCitycode.Substring(0, strCitycode.Length - 1) + ")";
 
             }
             if (bz < 3)

@@ -21,7 +21,7 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool Insert(Model.ImportantFileModel important)
         {
-            bool i = false;
+            bool flag = false;
             String sql = "insert into ImportantFile (provinceid,planachieve,lastachievevolume,lastsendvolume,provincepercent,centerpercent,achievedate,senddate,usenumber,applypage,year,xmbh)"
                           + " values (@provinceid,@planachieve,@lastachievevolume,@lastsendvolume,@provincepercent,@centerpercent,@achievedate,@senddate,@usenumber,@applypage,@year,@xmbh)";
             SQLiteParameter[] pars ={
@@ -41,9 +41,9 @@ namespace SqlServerDAL
             int count = sqlhelper.ExecuteNonQuery(sql, pars, CommandType.Text);
             if (count > 0)
             {
-                i = true;
+                flag = true;
             }
-            return i;
+            return flag;
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool UpdateFile(Model.ImportantFileModel important)
         {
-            bool i = false;
+            bool flag = false;
             String sql = "update ImportantFile set provinceid =@provinceid,planachieve=@planachieve,lastachievevolume=@lastachievevolume,lastsendvolume=@lastsendvolume,provincepercent=@provincepercent," +
                 "centerpercent=@centerpercent,achievedate=@achievedate,senddate=@senddate,usenumber=@usenumber,applypage=@applypage,xmbh=@xmbh where year=@year";
             SQLiteParameter[] pars ={
@@ -91,9 +91,9 @@ namespace SqlServerDAL
             int count = sqlhelper.ExecuteNonQuery(sql, pars, CommandType.Text);
             if (count > 0)
             {
-                i = true;
+                flag = true;
             }
-            return i;
+            return flag;
         }
         /// <summary>
         /// 删除年度展计划信息
@@ -102,7 +102,7 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool DeleteImportantFile(string importantFileYear)
         {
-            bool i = false;
+            bool flag = false;
             string strSql = "DELETE FROM  ImportantFile where year=@year";
             SQLiteParameter[] pars ={
                                    new SQLiteParameter("@year", importantFileYear)
@@ -110,9 +110,9 @@ namespace SqlServerDAL
             int count = sqlhelper.ExecuteNonQuery(strSql, pars, CommandType.Text);
             if (count > 0)
             {
-                i = true;
+                flag = true;
             }
-            return i;
+            return flag;
         }
 
         /// <summary>

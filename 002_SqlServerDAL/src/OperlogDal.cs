@@ -24,7 +24,7 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool Insert(Model.OperlogModel loginfo)
         {
-            bool i = false;
+            bool flag = false;
             String sql = "insert into operlog(userID,logtime,ccode,projectid) values(@userID,@logtime,@ccode,@projectid)";
             SQLiteParameter[] pars ={
                                    new SQLiteParameter("@userID", loginfo.UserID),
@@ -35,9 +35,9 @@ namespace SqlServerDAL
             int count = sqlhelper.ExecuteNonQuery(sql, pars, CommandType.Text);
             if (count > 0)
             {
-                i = true;
+                flag = true;
             }
-            return i;
+            return flag;
         }
         /// <summary>
         /// 按时间查询日志按用户倒序排序

@@ -22,7 +22,7 @@ namespace SqlServerDAL
         /// </summary>
         public bool Insert(Model.ParticipateModel participate)
         {
-            bool i = false;
+            bool flag = false;
             String sql = "insert into participate(projectid,aID,leader) values (@projectid,@AID,@leader)";
             SQLiteParameter[] pars ={
                                    new SQLiteParameter("@projectid", participate.Projectid),
@@ -32,9 +32,9 @@ namespace SqlServerDAL
             int count = sqlhelper.ExecuteNonQuery(sql, pars, CommandType.Text);
             if (count > 0)
             {
-                i = true;
+                flag = true;
             }
-            return i;
+            return flag;
         }
 
         /// <summary>

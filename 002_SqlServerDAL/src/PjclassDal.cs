@@ -23,7 +23,7 @@ namespace SqlServerDAL
         /// <returns></returns>
         public bool Insert(Model.PjclassModel pjm)
         {
-            bool i = false;
+            bool flag = false;
             String sql = "insert into Pjclass(pjcode,pjname) values(@pjcode,@pjname)";
             SQLiteParameter[] pars ={
                                    new SQLiteParameter("@pjcode", pjm.Pjcode),
@@ -33,9 +33,9 @@ namespace SqlServerDAL
             int count = sqlhelper.ExecuteNonQuery(sql, pars, CommandType.Text);
             if (count > 0)
             {
-                i = true;
+                flag = true;
             }
-            return i;
+            return flag;
         }
 
 

@@ -69,7 +69,7 @@ namespace SqlServerDAL
                 throw new Exception("删除旧的打印界面失败了！");
             }
 
-            bool i = false;
+            bool flag = false;
             String sql = "insert into PrintPages(xmbh,page1,page2,page3,page4,page5,page6,page7,page8,page9,page11,page12,page13,page14,page15,page16,page17,page18)" +
                 " values(@xmbh,@page1,@page2,@page3,@page4,@page5,@page6,@page7,@page8,@page9,@page11,@page12,@page13,@page14,@page15,@page16,@page17,@page18)";
             SQLiteParameter[] pars ={
@@ -95,14 +95,14 @@ namespace SqlServerDAL
             int count = sqlhelper.ExecuteNonQuery(sql, pars, CommandType.Text);
             if (count > 0)
             {
-                i = true;
+                flag = true;
             }
-            return i;
+            return flag;
         }
 
         public bool DeleteModel(string xmbh)
         {
-            bool i = false;
+            bool flag = false;
             String sql = "delete from PrintPages where xmbh=@project";
             SQLiteParameter[] pars ={
                                    new SQLiteParameter("@project", xmbh)
@@ -110,9 +110,9 @@ namespace SqlServerDAL
             int count = sqlhelper.ExecuteNonQuery(sql, pars, CommandType.Text);
             if (count > 0)
             {
-                i = true;
+                flag = true;
             }
-            return i;
+            return flag;
         }
 
         /// <summary>

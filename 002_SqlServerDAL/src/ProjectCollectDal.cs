@@ -103,7 +103,7 @@ namespace SqlServerDAL
             DataTable collectdb1 = new DataTable();
             SqlHelper ahelper = new SqlHelper();
 
-            string s1 = "SELECT\tt1.aID AS jucode,ju.aname AS juname,ar.aname AS arname,substr(t1.sqrq, 0, 5) AS year,  cast(t1.pjcode as int), " +
+            string sql1 = "SELECT\tt1.aID AS jucode,ju.aname AS juname,ar.aname AS arname,substr(t1.sqrq, 0, 5) AS year,  cast(t1.pjcode as int), " +
                               " t1.proType1,t1.proType2,t1.proType3,t1.proType4,t1.projectnum,cast(t1.totalmoney as double) as totalmoney,cast(t1.promoney1 as double) as promoney1,cast(t1.promoney2 as double) as promoney2,cast(t1.promoney3 as double) as promoney3,cast(t1.promoney4 as double) as promoney4  FROM  (select aID,sqrq,pjcode,\tsum(x.yearje) AS totalmoney, " +
                               " sum(CASE x.pjcode WHEN '2' THEN '1' ELSE '0' END) AS proType1,sum(CASE x.pjcode WHEN '2' THEN x.yearje ELSE '0' END) AS promoney1, " +
                               " sum(CASE x.pjcode WHEN '3' THEN '1' ELSE '0' END) AS proType2,sum(CASE x.pjcode WHEN '3' THEN x.yearje ELSE '0' END) AS promoney2, " +
@@ -119,7 +119,7 @@ namespace SqlServerDAL
                               (strSheng == "'" ? "" : "  AND ar.acode           in (" + strSheng + ")") +
                               (years == "'" ? "" : "  AND substr(t1.sqrq, 0, 5) in (" + years + ")") +
                               "  ORDER BY t1.aID desc";
-            collectdb1 = ahelper.ExecuteQuery(s1, CommandType.Text);
+            collectdb1 = ahelper.ExecuteQuery(sql1, CommandType.Text);
             collect1 = tolist.ConvertToModel(collectdb1);
 
             return collect1;
@@ -186,7 +186,7 @@ namespace SqlServerDAL
             string sql1 = "";
             SqlHelper ahelper = new SqlHelper();
             ziduan = ziduan.Select(QuoteIdentifier).ToList();
-            if (ziduan.Exists(aaa => aaa.Contains("pjname")))
+            if (ziduan.Exists(zd => zd.Contains("pjname")))
             {
                 if (proyype.Contains("后补助项目") || ziduan.Count == 3)
                 {
@@ -882,16 +882,16 @@ where [year] > '2000' and " + zdone + " in (" + shengone + ")and " + zdtwo + " i
         public List<V_ProjectCollectModel> QueryProviNameByPjID(string xmbh)
         {
             TBToList<V_ProjectCollectModel> tolist = new TBToList<V_ProjectCollectModel>();
-            List<V_ProjectCollectModel> iclick = new List<V_ProjectCollectModel>();
-            DataTable icdb = new DataTable();
+            List<V_ProjectCollectModel> collect = new List<V_ProjectCollectModel>();
+            DataTable collectdb = new DataTable();
             string sql = "select * from V_ProjectCollect where xmbh=@xmbh";
             SQLiteParameter[] parm ={ new SQLiteParameter("@xmbh", xmbh) };
-            icdb = sqlhelper.ExecuteQuery(sql, parm, CommandType.Text);
-            if (icdb.Rows.Count > 0)
+            collectdb = sqlhelper.ExecuteQuery(sql, parm, CommandType.Text);
+            if (collectdb.Rows.Count > 0)
             {
-                iclick = tolist.ConvertToModel(icdb);
+                collect = tolist.ConvertToModel(collectdb);
             }
-            return iclick;
+            return collect;
         }
         public List<V_ProjectCollectModel> GroupQueryDetail(List<string> ziduan, List<string> sheng, List<string> year, List<int> protype, List<int> result)
         {
