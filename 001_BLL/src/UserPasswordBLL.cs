@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Model;
-using System.Data.SqlClient;
 
 
 namespace BLL
