@@ -7,11 +7,11 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>J1–J7: sign in, passwords, sign-in state, provinces and cities, archives, bureaus.</summary>
+    /// <summary>Sign in, passwords, sign-in state, provinces and cities, archives, bureaus.</summary>
     public class AccountTests
     {
         [Fact]
-        public void J1_BureauSignsInWithItsName()
+        public void BureauSignsInWithItsName()
         {
             TestDb.Seeded();
             string info;
@@ -20,7 +20,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J1_ShortNameIsAnExpertAndWrongPasswordsGiveNothing()
+        public void ShortNameIsAnExpertAndWrongPasswordsGiveNothing()
         {
             TestDb.Seeded();
             UserPasswordBLL bll = new UserPasswordBLL();
@@ -34,7 +34,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J2_PasswordsAreResetAndChanged()
+        public void PasswordsAreResetAndChanged()
         {
             TestDb.Seeded();
             UserPasswordBLL bll = new UserPasswordBLL();
@@ -62,7 +62,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J3_SignInStateFollowsMemory()
+        public void SignInStateFollowsMemory()
         {
             TestDb.Seeded();
             UserPasswordBLL bll = new UserPasswordBLL();
@@ -79,7 +79,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J4_ProvincesAndCities()
+        public void ProvincesAndCities()
         {
             TestDb.Seeded();
             TestDb.Exec("insert into xmmx(xmbh,aID,sqrq,xmmc) values('11020120260001','110201','2026-03-01','项目')");
@@ -99,7 +99,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J5_OnlyTheKeptProvinceRemains()
+        public void OnlyTheKeptProvinceRemains()
         {
             TestDb.Seeded();
             Assert.True(new IsAProvinceBll().DeleteOtherProvince("北京"));
@@ -109,7 +109,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J6_ArchivesRegister()
+        public void ArchivesRegister()
         {
             TestDb.Seeded();
             ArchiveBLL bll = new ArchiveBLL();
@@ -139,7 +139,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J7_Bureaus()
+        public void Bureaus()
         {
             TestDb.Seeded();
             JujubBLL bll = new JujubBLL();

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>J8–J11: project application, its documents, the project summary, the operation log.</summary>
+    /// <summary>Project application, its documents, the project summary, the operation log.</summary>
     public class ApplicationTests
     {
         static readonly string Year = DateTime.Now.Year.ToString();
@@ -22,7 +22,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J8_ApplyAddsTheProjectThenUpdatesItAndLogsBoth()
+        public void ApplyAddsTheProjectThenUpdatesItAndLogsBoth()
         {
             TestDb.Seeded();
             ProjectApply bll = new ProjectApply();
@@ -44,7 +44,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J8_NewArchiveProjectAndSubsidyTakeTheirProvince()
+        public void NewArchiveProjectAndSubsidyTakeTheirProvince()
         {
             TestDb.Seeded();
             Assert.True(new ArchiveBLL().Insert(new ArchiveModel { Acode = "110103", Aname = "东城档案馆", Atime = Year, Citycode = "1101" }));
@@ -64,7 +64,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J8_FiveListInsertKeepsTheRowsOfTheYearAndWritesTheBudget()
+        public void FiveListInsertKeepsTheRowsOfTheYearAndWritesTheBudget()
         {
             TestDb.Seeded();
             List<ProjectSummaryModel> summaries = new List<ProjectSummaryModel> {
@@ -81,7 +81,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J8_PagesAreInsertedAndUpdated()
+        public void PagesAreInsertedAndUpdated()
         {
             TestDb.Seeded();
             xmmxBll bll = new xmmxBll();
@@ -107,7 +107,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J8_HistoryYearFallsBackToTheGivenYear()
+        public void HistoryYearFallsBackToTheGivenYear()
         {
             TestDb.Seeded();
             TestDb.Exec("insert into xmmx(xmbh,sqrq) values('" + Xmbh + "','2024-01-01'),('" + Xmbh + "','2025-06-01')");
@@ -117,7 +117,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J8_WordUtilAndXmmxDal()
+        public void WordUtilAndXmmxDal()
         {
             TestDb.Seeded();
             XmmxModel project = Project("项目");
@@ -154,7 +154,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J9_DocumentsComeBackByteForByte()
+        public void DocumentsComeBackByteForByte()
         {
             string dir = TestDb.Seeded();
             WordUtil.InsertWordInfo(Project("项目"));
@@ -179,7 +179,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J10_SummaryIsReplacedAndCounted()
+        public void SummaryIsReplacedAndCounted()
         {
             TestDb.Seeded();
             ProjectSummaryBll bll = new ProjectSummaryBll();
@@ -197,7 +197,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J11_LogIsReadBetweenDatesNewestFirst()
+        public void LogIsReadBetweenDatesNewestFirst()
         {
             TestDb.Seeded();
             OperLogBLL bll = new OperLogBLL();

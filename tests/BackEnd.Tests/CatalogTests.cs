@@ -10,7 +10,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>J16–J19: catalog projects and their statistics, important files, print pages.</summary>
+    /// <summary>Catalog projects and their statistics, important files, print pages.</summary>
     public class CatalogTests
     {
         static readonly string Y = DateTime.Now.Year.ToString();
@@ -30,7 +30,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J16_InsertReplacesTheUnregisteredRowAndNumbersGrow()
+        public void InsertReplacesTheUnregisteredRowAndNumbersGrow()
         {
             Seed();
             CbProjectwhBll bll = new CbProjectwhBll();
@@ -45,7 +45,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J16_ArchiveCodesAreTurnedIntoNames()
+        public void ArchiveCodesAreTurnedIntoNames()
         {
             Seed();
             CbProjectwhBll bll = new CbProjectwhBll();
@@ -65,7 +65,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J16_DeleteIsLogical()
+        public void DeleteIsLogical()
         {
             Seed();
             CbProjectwhBll bll = new CbProjectwhBll();
@@ -78,7 +78,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J16_RegistrationAndUpdates()
+        public void RegistrationAndUpdates()
         {
             Seed();
             CbProjectwhBll bll = new CbProjectwhBll();
@@ -108,7 +108,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J16_StorageFileIsWrittenAndRead()
+        public void StorageFileIsWrittenAndRead()
         {
             List<CbxmmxbModel> list = Seed();
             string file = ConfigurationManager.AppSettings["storagesqlite"];
@@ -123,7 +123,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J17_StatisticsPerBureauArchiveAndState()
+        public void StatisticsPerBureauArchiveAndState()
         {
             Seed();
             StorageBll bll = new StorageBll();
@@ -150,7 +150,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J17_CountsAndLookups()
+        public void CountsAndLookups()
         {
             Seed();
             StorageBll bll = new StorageBll();
@@ -167,7 +167,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J18_ImportantFileIsSavedThenUpdatedAndItsDocumentRoundTrips()
+        public void ImportantFileIsSavedThenUpdatedAndItsDocumentRoundTrips()
         {
             Seed();
             ImportantFileBll bll = new ImportantFileBll();
@@ -195,7 +195,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J19_PrintPages()
+        public void PrintPages()
         {
             TestDb.Seeded();
             PrintPagesBll bll = new PrintPagesBll();

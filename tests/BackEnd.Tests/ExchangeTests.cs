@@ -12,7 +12,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>J20–J25: exchange and storage files, export, exchange file editing, archive census, reference lists, files and tables.</summary>
+    /// <summary>Exchange and storage files, export, exchange file editing, archive census, reference lists, files and tables.</summary>
     public class ExchangeTests
     {
         static readonly string Y = DateTime.Now.Year.ToString();
@@ -38,7 +38,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J20_ExchangeFileMadeByCreateDataBaseIsOpenedByTheHelpers()
+        public void ExchangeFileMadeByCreateDataBaseIsOpenedByTheHelpers()
         {
             TestDb.Fresh();
             string file = ConfigurationManager.AppSettings["sqlite"];
@@ -49,7 +49,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J20_StorageFileAndLinks()
+        public void StorageFileAndLinks()
         {
             TestDb.Fresh();
             string file = ConfigurationManager.AppSettings["storagesqlite"];
@@ -66,7 +66,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J21_ExportCarriesTheCentralRowsIntoTheExchangeFile()
+        public void ExportCarriesTheCentralRowsIntoTheExchangeFile()
         {
             DataInOutBll bll = Seed();
             List<XmmxModel> projects = bll.QueryByXmbhIdList(new List<string> { P1 });
@@ -91,7 +91,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J21_ProjectNumbersAreTakenFromTheQuotedList()
+        public void ProjectNumbersAreTakenFromTheQuotedList()
         {
             DataInOutBll bll = Seed();
             TestDb.Exec("insert into xmmx(xmbh,sqrq) values('11010''1,2','2020-01-01')");
@@ -104,7 +104,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J21_ExportFiltersByYearAloneAndByCityAndYear()
+        public void ExportFiltersByYearAloneAndByCityAndYear()
         {
             DataInOutBll bll = Seed();
             Assert.Equal(new[] { P1, P2, "120101" + Y + "0001" }, bll.QueryDataByTimeAndcity("", Y).Select(x => x.Xmbh));
@@ -122,7 +122,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J21_OtherQueriesAndTheExportRecords()
+        public void OtherQueriesAndTheExportRecords()
         {
             DataInOutBll bll = Seed();
             Assert.Equal("乙", bll.projectsummaryByNameAndYear(new List<ProjectSummaryModel> { new ProjectSummaryModel { Xmmc = "乙", Year = Y } }).Single().Xmmc);
@@ -142,7 +142,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J22_ExchangeFileRowsAreChangedAndRemoved()
+        public void ExchangeFileRowsAreChangedAndRemoved()
         {
             Seed();
             DataInOutDal dal = new DataInOutDal();
@@ -182,7 +182,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J23_CensusRowsAreStoredAndListed()
+        public void CensusRowsAreStoredAndListed()
         {
             TestDb.Fresh();
             ArchivePuChaBBll bll = new ArchivePuChaBBll();
@@ -206,7 +206,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J24_ReferenceListsAndSmallRecords()
+        public void ReferenceListsAndSmallRecords()
         {
             TestDb.Seeded();
             Assert.Equal(new[] { "同意立项", "调整后立项", "不予立项" }, new PsjgDal().QueryAllResult().Select(p => p.Psjgname));
@@ -225,7 +225,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J25_FilesAndFolders()
+        public void FilesAndFolders()
         {
             string root = Path.Combine(TestDb.Fresh(), "io");
             string file = Path.Combine(root, "a.txt");
@@ -265,7 +265,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J25_ListsAndTables()
+        public void ListsAndTables()
         {
             List<CityModel> cities = new List<CityModel> { new CityModel { Citycode = "1101", Cityname = "北京市" } };
             DataTable table = WordUtil.ListToDataTable(cities);
@@ -290,7 +290,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J25_ToListMatchesEachPropertyToItsOwnColumn()
+        public void ToListMatchesEachPropertyToItsOwnColumn()
         {
             TestDb.Seeded();
             TestDb.Exec("insert into taskdivide(id,aID,projectid,year,task,amount,ispart,sqrq) values(1,'110101','p1','2026','整理',3.5,1,'2026'),(2,'110201','p2','2026','编目',null,0,'2026')");

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>J12–J15: project statistics, registration look-ups, post-project subsidies and their statistics.</summary>
+    /// <summary>Project statistics, registration look-ups, post-project subsidies and their statistics.</summary>
     public class StatisticsTests
     {
         static readonly string Y = DateTime.Now.Year.ToString();
@@ -28,7 +28,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J12_CollectGivesProjectsAndMoneyPerBureauAndYear()
+        public void CollectGivesProjectsAndMoneyPerBureauAndYear()
         {
             Seed();
             ProjectCollectBLL bll = new ProjectCollectBLL();
@@ -47,7 +47,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J12_QueryXMMXTurnsKindAndResultNamesIntoCodes()
+        public void QueryXMMXTurnsKindAndResultNamesIntoCodes()
         {
             Seed();
             ProjectCollectBLL bll = new ProjectCollectBLL();
@@ -65,7 +65,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J12_ProjectsByCityArchiveYearAndKind()
+        public void ProjectsByCityArchiveYearAndKind()
         {
             Seed();
             ProjectCollectBLL bll = new ProjectCollectBLL();
@@ -78,7 +78,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J12_ProjectCollectDalLookups()
+        public void ProjectCollectDalLookups()
         {
             Seed();
             ProjectCollectDal dal = new ProjectCollectDal();
@@ -102,7 +102,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J13_RegistrationLookupsPickByTheEmptyFields()
+        public void RegistrationLookupsPickByTheEmptyFields()
         {
             Seed();
             ProjectMaintainBll bll = new ProjectMaintainBll();
@@ -119,7 +119,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J14_AfterpjSaveInsertsThenUpdatesByName()
+        public void AfterpjSaveInsertsThenUpdatesByName()
         {
             Seed();
             AfterProjectBll bll = new AfterProjectBll();
@@ -134,7 +134,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J14_SubsidyColumnsAreChanged()
+        public void SubsidyColumnsAreChanged()
         {
             Seed();
             AfterProjectBll bll = new AfterProjectBll();
@@ -162,7 +162,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J15_PassAndFailAreCountedPerCityBureauAndYear()
+        public void PassAndFailAreCountedPerCityBureauAndYear()
         {
             Seed();
             AfterpjProvinceBll bll = new AfterpjProvinceBll();
