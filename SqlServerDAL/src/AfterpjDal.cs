@@ -314,8 +314,7 @@ namespace SqlServerDAL
 
         public bool ExecuteNonQuery(string UiSql)
         {
-            string sql = UiSql;
-            int result = sqlhelper.ExecuteNonQuery(sql, CommandType.Text);
+            int result = sqlhelper.ExecuteNonQuery(UiSql, CommandType.Text);
             if (result <= 0)
             {
                 return false;

@@ -54,8 +54,7 @@ namespace SqlServerDAL
         public bool AlterLoginMemory(string user)
         {
             string sql = "update archive SET memory=1 where acode=@acode2";
-            SQLiteParameter[] sqlpara = null;
-            sqlpara = new SQLiteParameter[] { new SQLiteParameter("@acode2", user) };
+            SQLiteParameter[] sqlpara = new SQLiteParameter[] { new SQLiteParameter("@acode2", user) };
             int value = sqlhelper.ExecuteNonQuery(sql, sqlpara, CommandType.Text);
             if (value > 0)
             {

@@ -150,8 +150,7 @@ namespace SqlServerDAL
         // cbxmmxb is the only table in this store. Its id has no primary key, so rows are told
         // apart by xmbh and provinceid.
         string StorageSql = @"CREATE TABLE  cbxmmxb  ( id   INTEGER   , xmbh   TEXT NOT NULL, xmsbcx   INTEGER, xmdwmc   TEXT, xmmc   TEXT, xmnr   TEXT, daqkslsm   TEXT, zynf   TEXT, sszq   TEXT, xmjxmb   TEXT, remark   TEXT, bz   INTEGER,provinceid TEXT)";
-        string sql = StorageSql;
-        mycom.CommandText = sql;
+        mycom.CommandText = StorageSql;
         mycom.ExecuteNonQuery();
         return true;
       }
